@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class enemyhealth : MonoBehaviour {
+	public int maximumHealth = 100;
+	public int currentHealth;
+	public float hbLength;
+
+
+	void Start(){
+		currentHealth = maximumHealth;
+		hbLength = Screen.width / 2;
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+		ChangeHealth (0);
+	}
+
+	void OnGUI(){
+
+		GUI.Box (new Rect (10, 50, hbLength, 20), currentHealth + " / " + maximumHealth);
+
+	}
+	public void ChangeHealth(int health){
+		
+		currentHealth += health;
+		hbLength = (Screen.width / 2) * ((float)currentHealth / (float)maximumHealth);
+	}
+
+}
