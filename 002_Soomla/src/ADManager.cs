@@ -161,10 +161,9 @@ public class ADManager : MonoBehaviour {
 	void Start () 
 	{
 		int InitialBalanceCurXP = GamePlayerPrefs.GetInt("XPBalance", 0); //This starts it at zero :) finally!!!!!!
-		int InitialBalanceMaxXP = GamePlayerPrefs.GetInt("MXPBalance", 0);
-		// With nothing saved, all three values load as 0 and replace the field initializers of 50
-		// and 1.
-		int InitialBalanceLevel = GamePlayerPrefs.GetInt("Level", 0);
+		int InitialBalanceMaxXP = GamePlayerPrefs.GetInt("MXPBalance", maxXP);
+		// With nothing saved, the threshold and level keep the field initializers of 50 and 1.
+		int InitialBalanceLevel = GamePlayerPrefs.GetInt("Level", level);
 		souls = Soomla.Store.StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SOULS.ItemId);
 		spirits = Soomla.Store.StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SPIRITS.ItemId);
 		curXP = InitialBalanceCurXP;

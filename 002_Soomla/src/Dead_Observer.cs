@@ -10,8 +10,7 @@ public class Dead_Observer : Photon.MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Write and read must match in count and order; this writes three values but reads four bools,
-	/// so the two sides do not line up.
+	/// Write and read must match in count and order.
 	/// </summary>
 	void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info) {
 		if(stream.isWriting)
@@ -21,9 +20,8 @@ public class Dead_Observer : Photon.MonoBehaviour {
 			stream.SendNext(anim.GetBool("isDead"));
 		} else
 		{
-			anim.SetBool("isWalking", (bool)stream.ReceiveNext());
-			anim.SetBool("isWalkingBack", (bool)stream.ReceiveNext());
-			anim.SetBool("isIdle", (bool)stream.ReceiveNext());
+			transform.position = (Vector3)stream.ReceiveNext();
+			transform.rotation = (Quaternion)stream.ReceiveNext();
 			anim.SetBool("isDead", (bool)stream.ReceiveNext());
 		}
 	}

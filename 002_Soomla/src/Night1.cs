@@ -33,7 +33,7 @@ public class Night1 : MonoBehaviour {
 		tryagainScreen.SetActive(true);
 		redScreen.SetActive(true);
 		damageTrigger.SetActive(false);
-		redScreen.SendMessageUpwards("Fade", 1);
+		redScreen.SendMessageUpwards("Fade");
 		anim.gameObject.SendMessageUpwards("TurnOff");
 		anim.SetBool("isIdle", true);
 		anim.SetBool("isWalking", false);

@@ -50,7 +50,7 @@ public class Player : Photon.MonoBehaviour
 	private int blockHitHash = Animator.StringToHash ("isBlockHit");
 	private int hitHash = Animator.StringToHash ("isHit");
 
-	public const string KillKey = "KILLS";
+	public const string KillKey = "Kills";
 	public const string DeathKey = "Deaths";
 	public int killCount;
 	public int deathCount;

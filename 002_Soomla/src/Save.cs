@@ -25,7 +25,7 @@ public class Save : MonoBehaviour
         if (level == 3)
         {
             PlayerPrefs.DeleteKey("CurrentLevel");
-            int ID = PlayerPrefs.GetInt("CurrentLevel", 1);
+            int ID = PlayerPrefs.GetInt("CurrentLevel", 3);
             PlayerPrefs.SetInt("CurrentLevel", ID);
         }
     }

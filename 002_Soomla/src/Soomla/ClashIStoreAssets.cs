@@ -119,7 +119,7 @@ namespace Soomla
         public static VirtualCurrencyPack SPIRITS_15 = new VirtualCurrencyPack(
                 "15 spirits",                                    // name
                 "hyjggv",     // description
-                "15_spirits ",                                // item id
+                "15_spirits",                                // item id
                 15,
                 SPIRITS.ItemId,
                 new PurchaseWithMarket("15_spirits", 0.99)
@@ -128,7 +128,7 @@ namespace Soomla
         public static VirtualCurrencyPack SPIRITS_45 = new VirtualCurrencyPack(
                 "45 spirits",                                    // name
                 "hyjggv",     // description
-                "45_souls",                                // item id
+                "45_spirits",                                // item id
                 45,
                 SPIRITS.ItemId,
                 new PurchaseWithMarket("45_spirits", 2.99)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class bar : MonoBehaviour {
+public class barScript : MonoBehaviour {
 
     public float lerpSpeed;
 
