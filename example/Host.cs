@@ -25,6 +25,7 @@ public static class Host
 		PhotonNetwork.Reset();
 		UltimateJoystick.Reset();
 		Soomla.Store.StoreEvents.Reset();
+		AdColony.Reset();
 		Engine.LoadNow(scene);
 		Engine.Step();
 	}
@@ -176,7 +177,12 @@ public static class Host
 			if (trigger == null || other == null) continue;
 			var col = other.GetComponent<Collider>();
 			if (col == null) throw new HostError(other.name + " has no collider");
-			return () => trigger.SendMessage("OnTriggerEnter", col, SendMessageOptions.DontRequireReceiver);
+			// Physics reaches OnTriggerEnter whether a script takes the collider or not.
+			return () =>
+			{
+				trigger.SendMessage("OnTriggerEnter", col, SendMessageOptions.DontRequireReceiver);
+				trigger.SendMessage("OnTriggerEnter", SendMessageOptions.DontRequireReceiver);
+			};
 		}
 		throw new HostError("enter needs two active objects: " + string.Join(" ", args));
 	}
@@ -236,6 +242,7 @@ public static class Host
 			}
 			foreach (var o in old)
 				if (!scripts.Contains(o.GetType())) Object.DestroyImmediate(o);
+			Scenes.FitFighter(copy);
 			return copy;
 		});
 		return name;

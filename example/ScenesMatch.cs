@@ -97,7 +97,8 @@ static partial class Scenes
 		slider.minValue = 0.1f;
 		slider.maxValue = 2f;
 		slider.value = 0.75f;
-		Add<Return>(Btn("Return", panel).gameObject);
+		var back = Btn("Return", panel);
+		back.onClick.AddListener(Add<Return>(back.gameObject).LoadMenu);
 		Add<TurnOnUI>(pause).go = new[] { panel };
 
 		// After the round: the scoreboard, the awards, the level-up rewards.

@@ -169,6 +169,7 @@ public class ADManager : MonoBehaviour {
 		curXP = InitialBalanceCurXP;
 		maxXP = InitialBalanceMaxXP;
 		level = InitialBalanceLevel;
+		energy = GamePlayerPrefs.GetInt("EnergyBalance", 0);
 		leveledUp = false;
 	}
 
@@ -512,7 +513,7 @@ public class ADManager : MonoBehaviour {
 	{
 		energy += amountToAddToEnergy;
 		int InitialBalanceEnergy = GamePlayerPrefs.GetInt("EnergyBalance", energy);
-		GamePlayerPrefs.SetInt("EnergyBalance", InitialBalanceEnergy);
+		GamePlayerPrefs.SetInt("EnergyBalance", energy);
 	}
 	
 	/// <summary>

@@ -17,6 +17,12 @@ public static class AdColony
 	public static V4VCResultDelegate OnV4VCResult;
 	public static AdAvailabilityChangeDelegate OnAdAvailabilityChange;
 
+	/// <summary>Host only: forgets every handler, as a fresh start of the game does.</summary>
+	public static void Reset()
+	{
+		OnVideoStarted = null; OnVideoFinished = null; OnVideoFinishedWithInfo = null; OnV4VCResult = null; OnAdAvailabilityChange = null;
+	}
+
 	/// <summary>What the last Configure was given.</summary>
 	public static string AppVersion;
 	public static string AppId;

@@ -136,13 +136,17 @@ public static class PhotonNetwork
     {
         GameObject prefab = Resources.Load<GameObject>(prefabName);
         if (prefab == null) { Debug.LogError("PhotonNetwork.Instantiate: no prefab " + prefabName + " in Resources."); return null; }
-        PhotonView view = prefab.GetComponent<PhotonView>();
-        if (view != null) view.ownerPlayer = player; // the clone's Awake already sees its owner
+        Own(prefab.transform, player); // every view of the clone is the local player's, and its Awake already sees it
         GameObject clone = UnityEngine.Object.Instantiate(prefab, position, rotation) as GameObject;
-        if (view != null) view.ownerPlayer = null;
-        PhotonView cloneView = clone.GetComponent<PhotonView>();
-        if (cloneView != null) cloneView.ownerPlayer = player;
+        Own(prefab.transform, null);
         return clone;
+    }
+
+    static void Own(Transform t, PhotonPlayer owner)
+    {
+        PhotonView view = t.GetComponent<PhotonView>();
+        if (view != null) view.ownerPlayer = owner;
+        foreach (Transform child in t) Own(child, owner);
     }
 
     public static void Destroy(GameObject targetGo) { UnityEngine.Object.Destroy(targetGo); }
