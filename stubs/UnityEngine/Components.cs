@@ -46,7 +46,6 @@ namespace UnityEngine
 			get { return on; }
 			set { if (on == value) return; on = value; Engine.EnabledChanged(this); }
 		}
-		public bool isActiveAndEnabled { get { return on && !destroyed && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -73,7 +72,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => ReferenceEquals(c.owner, this) && c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => ReferenceEquals(c.owner, this) && c.method == methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(c => ReferenceEquals(c.owner, this)); }
 
 		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
 		IEnumerator InvokeLater(string methodName, float time)

@@ -321,20 +321,18 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static double now, levelLoad, unscaled;
+		internal static double now, levelLoad;
 		static float scale = 1f;
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return Engine.FrameTime * scale; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float realtimeSinceStartup { get { return (float)unscaled; } }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(now - levelLoad); } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 		public static int frameCount { get; private set; }
 
-		internal static void Advance() { frameCount++; now += deltaTime; unscaled += Engine.FrameTime; }
-		internal static void Reset() { now = levelLoad = unscaled = 0; scale = 1f; frameCount = 0; }
+		internal static void Advance() { frameCount++; now += deltaTime; }
+		internal static void Reset() { now = levelLoad = 0; scale = 1f; frameCount = 0; }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -450,7 +448,6 @@ namespace UnityEngine
 
 		/// Where saved values are kept (the setter is host only).
 		public static string persistentDataPath { get { return dataPath; } set { dataPath = value; } }
-		public static string loadedLevelName { get { return SceneManager.GetActiveScene().name; } }
 		public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { Debug.Log("Quit"); }

@@ -9,8 +9,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float pitch = 1f;
+		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		/// Names of the clips, in the order they were played.
 		public List<string> played = new List<string>();
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) played.Add(c.name); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = clip != null; }
 	}
 
 	public class Animator : Behaviour
@@ -79,7 +78,6 @@ namespace UnityEngine
 		float endTime;
 
 		public bool isPlaying => playing != null && Time.time < endTime;
-		public bool IsPlaying(string name) => isPlaying && playing == name;
 		public bool Play(string name)
 		{
 			played.Add(name);
@@ -120,15 +118,12 @@ namespace UnityEngine
 	public class GUILayer : Behaviour { }
 	public class GUIElement : Behaviour { }
 
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 
 	public class GUITexture : GUIElement
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
-		public Texture texture;
 		/// True when the screen point lies inside pixelInset.
 		public bool HitTest(Vector3 screenPosition) => pixelInset.Contains(screenPosition);
 	}
