@@ -108,15 +108,15 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void PowerUpsWithTooFewSoulsSoundTheErrorAndSpendNothing()
+	public void PowerUpsWithTooFewSoulsLeftSoundTheErrorAndSpendNothing()
 	{
-		ADManager.AddToSouls(1);
+		ADManager.AddToSouls(3);
 		Load("multiplayerMenu");
-		Do("send Lobby HealthTest", "send Lobby DamageTest", "send Lobby DefenseTest");
+		Do("send Lobby DamageTest", "send Lobby HealthTest", "send Lobby DefenseTest");
 		Assert.True(Logged("less than 2"));
-		Assert.Equal(new[] { "error", "error", "error" }, Sounds);
+		Assert.Equal(new[] { "damage", "error", "error" }, Sounds);
 		Assert.Equal(1, Souls);
-		Assert.Empty(PhotonNetwork.player.customProperties);
+		Assert.Equal(new object[] { "DA" }, PhotonNetwork.player.customProperties.Keys);
 	}
 
 	// ---- job 12: ads ----

@@ -110,6 +110,7 @@ namespace Soomla
         // AdManager Scripts
         public IEnumerator HealthTest()
         {
+            souls = StoreInventory.GetItemBalance(ClashIStoreAssets.SOULS.ItemId);
             if (souls < 2)
             {
                 print("less than 2");
@@ -127,6 +128,7 @@ namespace Soomla
         }
         public IEnumerator DamageTest()
         {
+            souls = StoreInventory.GetItemBalance(ClashIStoreAssets.SOULS.ItemId);
             if (souls < 2)
             {
                 audiosourceX.PlayOneShot(err);
@@ -143,6 +145,7 @@ namespace Soomla
         }
         public IEnumerator DefenseTest()
         {
+            souls = StoreInventory.GetItemBalance(ClashIStoreAssets.SOULS.ItemId);
             if (souls < 2)
             {
                 audiosourceX.PlayOneShot(err);
