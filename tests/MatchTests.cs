@@ -139,12 +139,14 @@ public class MatchTests : MatchTest
 	}
 
 	[Fact]
-	public void LevelGainedBeforeTheMatchShowsRankAndRewardsThenLeaves()
+	public void LevelGainedInTheMatchShowsRankAndRewardsThenLeaves()
 	{
 		Lobby();
-		ADManager.level = 5;
-		ADManager.leveledUp = true;
+		ADManager.level = 4;
+		ADManager.maxXP = 50;
+		ADManager.curXP = 49;
 		Join(3);
+		Spawner.killCount = 1;
 		int souls = Balance(Soomla.ClashIStoreAssets.SOULS), spirits = Balance(Soomla.ClashIStoreAssets.SPIRITS);
 		Do("send _SCRIPTS EndGame", "wait 12.1");
 		Assert.True(Logged("did level"));

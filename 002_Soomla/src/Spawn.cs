@@ -350,6 +350,7 @@ public class Spawn : Photon.MonoBehaviour {
 		Destroy (scoreItems);
 		awardsScreen.SetActive (true);
 		yield return new WaitForSeconds (5.0f);
+		lvlUp = ADManager.leveledUp;
 		if (lvlUp == false) {
 			PhotonNetwork.LeaveRoom ();
 			print ("didnt level");
