@@ -76,6 +76,7 @@ public static class Host
 			case "enter": return Enter(args);
 			case "spawn": return Spawn(args);
 			case "room": return Room(args);
+			case "join": return Join(args);
 			default: throw new HostError("unknown command " + words[0]);
 		}
 	}
@@ -269,6 +270,16 @@ public static class Host
 		return null;
 	}
 
+	static Action Join(string[] args)
+	{
+		if (args.Length == 0) throw new HostError("join needs a player's name");
+		var room = PhotonNetwork.room;
+		if (room == null) throw new HostError("join needs a room to join: you are in none");
+		if (room.maxPlayers > 0 && room.playerCount >= room.maxPlayers) throw new HostError("the room " + room.name + " is full");
+		PhotonNetwork.AddPlayer(string.Join(" ", args));
+		return null;
+	}
+
 	// ---- show ----
 
 	static void Show(string[] args)
@@ -296,7 +307,14 @@ public static class Host
 			Print(sb.ToString());
 		}
 		if (t.childCount > 0)
-			Print("  children: " + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name)));
+			Print("  children: " + string.Join(", ", Enumerable.Range(0, t.childCount).Select(i => Child(t.GetChild(i)))));
+	}
+
+	// A child's name, and the label it shows: its own text, or that of its one child (a plate with its label).
+	static string Child(Transform c)
+	{
+		var label = c.GetComponent<Text>() ?? (c.childCount == 1 ? c.GetChild(0).GetComponent<Text>() : null);
+		return c.name + (label != null ? " " + Format(label.text) : "");
 	}
 
 	// Every live object, active or not, parents before their children.

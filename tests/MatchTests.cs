@@ -63,34 +63,54 @@ public class MatchTests : MatchTest
 
 	// ---- job 8: the match ----
 
-	[Fact]
-	public void JoinedRoundCountsDownThenScoreboardAwardsAndBackToTheLobby()
+	// A JEFF of this player's, standing right in front of the character.
+	static void JeffInFrontOf(string character)
 	{
-		FromLobby(1, "room Other map1 MultiplayerFreddy");
-		Assert.Equal("MultiplayerFreddy", Scene);
-		Assert.True(AtASpawnSpot(Find("PH(Clone)")));
-		Assert.Equal(new[] { "phsound" }, Played("_SCRIPTS"));
-		Assert.True(Logged("did not bc im not master"));
-		Assert.Equal(1, (int)PhotonNetwork.room.customProperties["map1"]);
-		Assert.Equal("Match Timer: 238.0", Text("RoundTimer"));
-		Assert.Equal("3:58", Text("UIDeathMatch"));
+		Vector3 p = Find(character).transform.position;
+		Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "spawn JEFF {0} {1} {2}", p.x, p.y, p.z + 2), "wait 0.5");
+	}
+
+	[Fact]
+	public void HostedRoundWithASecondPlayerEndsWithTheScoreboardAndTheAwardForTheKills()
+	{
+		FromLobby(2);
+		Assert.Equal("Waiting For Playas", Text("RoundTimer"));
+		Do("join Bob", "wait 1");
+		Assert.Equal("Match Timer: 239.0", Text("RoundTimer"));
+		JeffInFrontOf("PH(Clone)");
+		Attacks(5);
+		Assert.NotNull(Find("DEADJEFF(Clone)"));
+		Assert.InRange(Spawner.killCount, 1, 5);
 
 		Transform names = Spawner.playerNameArea, kills = Spawner.playerKillsArea;
-		Do("wait 239");
+		Do("wait 240");
 		Assert.True(Logged("Finished"));
-		Assert.Contains("Other", Column(names));
+		Assert.Contains("Bob", Column(names));
 		Assert.Contains(PhotonNetwork.playerName, Column(names));
-		Assert.All(Column(kills), k => Assert.Equal("0", k));
+		Assert.Contains(Spawner.killCount.ToString(), Column(kills));
 
 		Do("wait 7");
-		Assert.Null(Find("ScoreItems"));
-		Assert.Equal("Better Luck Next Time", Text("AwardTxt"));
-		Assert.Equal(0, ADManager.curXP);
+		Assert.Equal("1 XP", Text("AwardTxt"));
+		Assert.Equal(2, ADManager.curXP); // both fighters on the field are this player's, and each pays the award
 
 		Do("wait 5");
 		Assert.True(Logged("didnt level"));
 		Assert.Null(PhotonNetwork.room);
 		Assert.Equal("multiplayerMenu", Scene);
+	}
+
+	[Fact]
+	public void InAnotherPlayersRoomTheRoundIsTheRoomsAndPunchesReachOnlyItsMaster()
+	{
+		FromLobby(1, "room Other map1 MultiplayerFreddy");
+		Assert.Equal("MultiplayerFreddy", Scene);
+		Assert.True(Logged("did not bc im not master"));
+		Assert.Equal(1, (int)PhotonNetwork.room.customProperties["map1"]);
+		Assert.Equal("Match Timer: 238.0", Text("RoundTimer"));
+		Assert.Equal("3:58", Text("UIDeathMatch"));
+		JeffInFrontOf("PH(Clone)");
+		Attacks(1);
+		Assert.Equal(100f, Get<Player>("JEFF(Clone)").health);
 	}
 
 	[Theory]

@@ -123,8 +123,8 @@ namespace UnityEngine
 			Vector3 p = position;
 			Quaternion r = rotation;
 			if ((object)parentT != null) parentT.children.Remove(this);
-			parentT = newParent;
-			if ((object)newParent != null) newParent.children.Add(this);
+			parentT = newParent == null ? null : newParent; // a destroyed parent is none, as the engine takes it
+			if ((object)parentT != null) parentT.children.Add(this);
 			if (worldPositionStays) { position = p; rotation = r; }
 			if (gameObject.activeInHierarchy) Engine.Activate(gameObject); else Engine.Deactivate(gameObject);
 		}

@@ -36,7 +36,7 @@ namespace UnityEngine
 			live.Clear(); behaviours.Clear(); coroutines.Clear(); doomed.Clear();
 			pendingScene = null; building = assetDepth = 0; fixedTime = 0;
 			SceneManager.active = "";
-			Time.Reset(); Input.Clear(); Resources.Forget(); PlayerPrefs.Forget();
+			Time.Reset(); Random.Reset(); Input.Clear(); Resources.Forget(); PlayerPrefs.Forget();
 		}
 
 		/// Host only: runs one frame of 0.02 s.

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: vectors, quaternions, Mathf, colours, rectangles and Random, computed for real.
+// Random starts from a fixed seed at each host load, so the same input gives the same run.
 using System;
 using System.Globalization;
 
@@ -302,7 +303,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		const int Seed = 1;
+		static System.Random rng = new System.Random(Seed);
+
+		internal static void Reset() { rng = new System.Random(Seed); }
 
 		/// The upper bound is excluded.
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);

@@ -177,11 +177,20 @@ public static class PhotonNetwork
     {
         if (Find(name) != null) { Debug.LogWarning("AddOtherRoom: a room named " + name + " exists already."); return; }
         var r = new Room(name, properties, null, 0, true, true, scene);
-        var other = new PhotonPlayer("Other", 0);
+        r.Add(Other("Other"));
+        rooms.Add(r);
+    }
+
+    /// <summary>Host only: another player of that name (Kills and Deaths 0) enters the room this client is in;
+    /// its master stays.</summary>
+    public static void AddPlayer(string name) { room.Add(Other(name)); }
+
+    static PhotonPlayer Other(string name)
+    {
+        var other = new PhotonPlayer(name, 0);
         other.customProperties["Kills"] = 0;
         other.customProperties["Deaths"] = 0;
-        r.Add(other);
-        rooms.Add(r);
+        return other;
     }
 
     static Room Find(string name) { return rooms.Find(r => r.name == name); }
