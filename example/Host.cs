@@ -273,10 +273,8 @@ public static class Host
 	static Action Join(string[] args)
 	{
 		if (args.Length == 0) throw new HostError("join needs a player's name");
-		var room = PhotonNetwork.room;
-		if (room == null) throw new HostError("join needs a room to join: you are in none");
-		if (room.maxPlayers > 0 && room.playerCount >= room.maxPlayers) throw new HostError("the room " + room.name + " is full");
-		PhotonNetwork.AddPlayer(string.Join(" ", args));
+		if (PhotonNetwork.room == null) throw new HostError("join needs a room to join: you are in none");
+		if (!PhotonNetwork.AddPlayer(string.Join(" ", args))) throw new HostError("the room " + PhotonNetwork.room.name + " is full");
 		return null;
 	}
 

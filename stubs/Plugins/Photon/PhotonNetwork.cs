@@ -181,9 +181,14 @@ public static class PhotonNetwork
         rooms.Add(r);
     }
 
-    /// <summary>Host only: another player of that name (Kills and Deaths 0) enters the room this client is in;
-    /// its master stays.</summary>
-    public static void AddPlayer(string name) { room.Add(Other(name)); }
+    /// <summary>Host only: another player of that name (Kills and Deaths 0) enters the room this client is in,
+    /// unless it is full; its master stays.</summary>
+    public static bool AddPlayer(string name)
+    {
+        if (room.IsFull) return false;
+        room.Add(Other(name));
+        return true;
+    }
 
     static PhotonPlayer Other(string name)
     {
