@@ -247,8 +247,8 @@ static partial class Scenes
 			pc.cam2 = cam2;
 		}
 
-		var findText = Label("FindBC", canvas, "Find the cabin");
-		Add<findbctext>(TriggerBox("findbctext").gameObject).findtext = findText.gameObject;
+		var findText = Hidden(Label("FindBC", canvas, "Find the cabin").gameObject);
+		Add<findbctext>(TriggerBox("findbctext").gameObject).findtext = findText;
 		var giggle = Add<spawn>(TriggerBox("spawn").gameObject);
 		giggle.giggle = Clip("giggle");
 		giggle.audioSource = sound.gameObject;

@@ -116,6 +116,8 @@ public class FightTests : MatchTest
 
 		Do("send PH(Clone) PlayerJump");
 		Assert.Equal(new Vector3(0, 5, 0), ph.GetComponent<Rigidbody>().velocity);
+		Do("stick Movement 0 -1", "wait 0.1");
+		Assert.True(Anim(ph.gameObject).GetBool("isWalkingBack"));
 		Church("send Canvas TurnOn", "spawn PH 0 3 0", "wait 0.1", "send PH(Clone) PlayerJump");
 		Assert.Equal(Vector3.zero, Get<Rigidbody>("PH(Clone)").velocity);
 	}
@@ -150,13 +152,14 @@ public class FightTests : MatchTest
 		Church("send Canvas TurnOn", "spawn JEFF 0 1 0 Jeff PlayerController Network_Observer Attack Block",
 			"send Canvas TurnOn", "spawn SONIX 0 1 2 Sonix SonixController SonixObserver PlayerController Network_Observer", "wait 0.5");
 		Attacks(1);
-		Assert.Equal(80, Sonix.sonixHealth);
+		Assert.Equal(80, Get<Sonix>("SONIX(Clone)").sonixHealth);
 		Assert.Equal(new[] { "isHit" }, Anim(Find("SONIX(Clone)")).triggers);
 		Assert.Equal(new[] { "isPunching" }, Anim(Find("JEFF(Clone)")).triggers);
 		Assert.Contains("swing", Sound(Find("JEFF(Clone)")).played);
 	}
 
-	// Pairs whose damage call fits the victim's RecieveDamage; each blocked hit costs the victim its own chip damage.
+	// Pairs whose damage call fits the victim's RecieveDamage; each blocked hit costs the victim its own chip damage. A
+	// second character of the victim's, out of reach, keeps its own health.
 	[Theory]
 	[InlineData("VINCENT", "Vincent", "JEFF", "Jeff", 1, "DEADJEFF")]
 	[InlineData("JEFF", "Jeff", "SONIX", "Sonix", 3, "DEADSONIX")]
@@ -166,13 +169,16 @@ public class FightTests : MatchTest
 	[InlineData("F.R.E.D. X", "Freddy", "F.R.E.D. X", "Freddy", 1, "DEADFREDX")]
 	public void FighterTakesHitsAndChipDamageThenDies(string attacker, string attack, string victim, string fighter, int chip, string corpse)
 	{
-		Church("send Canvas TurnOn", "spawn " + attacker + " 0 1 0 " + attack + " PlayerController Network_Observer Attack",
+		Church("send Canvas TurnOn", "spawn " + victim + " 20 1 20 " + fighter + " PlayerController Network_Observer",
+			"send Canvas TurnOn", "spawn " + attacker + " 0 1 0 " + attack + " PlayerController Network_Observer Attack",
 			"send Canvas TurnOn", "spawn " + victim + " 0 1 2 " + fighter + " PlayerController Network_Observer Block", "wait 0.5");
 		MonoBehaviour target = Object.FindObjectsOfType<MonoBehaviour>().Last(c => c.GetType().Name == fighter);
-		FieldInfo health = target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+		MonoBehaviour bystander = Object.FindObjectsOfType<MonoBehaviour>().First(c => c.GetType().Name == fighter);
+		FieldInfo health = target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
 			.Single(f => f.Name.EndsWith("Health"));
 		Attacks(1);
 		Assert.Equal(80, (int)health.GetValue(target));
+		Assert.Equal(100, (int)health.GetValue(bystander));
 		Assert.Equal(new[] { "isHit" }, Anim(target.gameObject).triggers);
 
 		Do("tap Block");
@@ -182,6 +188,27 @@ public class FightTests : MatchTest
 
 		Do("tap Block");
 		Attacks(4);
+		Assert.True(target == null);
+		Assert.NotNull(Find(corpse + "(Clone)"));
+	}
+
+	// A blocked hit that takes the last points kills, as an unblocked one does.
+	[Theory]
+	[InlineData("JEFF", "Jeff", "SONIX", "Sonix", "DEADSONIX")]
+	[InlineData("F.R.E.D. X", "Player", "JEFF", "Player", "DEADJEFF")]
+	[InlineData("SONIX", "Sonix", "PH", "PH", "DEADPH")]
+	[InlineData("PH", "PH", "VINCENT", "Vincent", "DEADVINCENT")]
+	[InlineData("VINCENT", "Vincent", "JEFF", "Jeff", "DEADJEFF")]
+	[InlineData("JEFF", "Jeff", "Slenderman", "Slender", "DEADSLENDERMAN")]
+	[InlineData("F.R.E.D. X", "Freddy", "F.R.E.D. X", "Freddy", "DEADFREDX")]
+	public void BlockedHitTakingTheLastPointsKills(string attacker, string attack, string victim, string fighter, string corpse)
+	{
+		Church("send Canvas TurnOn", "spawn " + attacker + " 0 1 0 " + attack + " PlayerController Network_Observer Attack",
+			"send Canvas TurnOn", "spawn " + victim + " 0 1 2 " + fighter + " PlayerController Network_Observer Block", "wait 0.5", "tap Block");
+		MonoBehaviour target = Object.FindObjectsOfType<MonoBehaviour>().Last(c => c.GetType().Name == fighter);
+		FieldInfo health = target.GetType().GetFields().Single(f => f.Name.EndsWith("ealth"));
+		health.SetValue(target, Convert.ChangeType(1, health.FieldType));
+		Attacks(1);
 		Assert.True(target == null);
 		Assert.NotNull(Find(corpse + "(Clone)"));
 	}
@@ -261,6 +288,7 @@ public class FightTests : MatchTest
 		Church("spawn " + prefab + " 0 1 0 " + controller, "stick Movement 0 1", "stick Rotation 1 0", "wait 0.2");
 		Transform t = Find(prefab + "(Clone)").transform;
 		Assert.True(t.position.z > 0.5f);
+		Assert.True(Anim(t.gameObject).GetBool("isWalking"));
 		Assert.InRange(t.rotation.eulerAngles.y, 1f, 90f);
 		Do("send " + prefab + "(Clone) PlayerJump");
 		Assert.Equal(new Vector3(0, 5, 0), t.GetComponent<Rigidbody>().velocity);

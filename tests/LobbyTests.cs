@@ -141,6 +141,12 @@ public class LobbyTests : GameTest
 		Assert.True(PhotonNetwork.automaticallySyncScene);
 		Assert.True(Logged("Thats it, you just joined the lobby"));
 		Assert.Matches("^PLAYER[1-9][0-9]{0,3}$", PhotonNetwork.player.name);
+
+		// A name typed once is the player's name in the next run.
+		ToBasic();
+		Do("send NameField Type Bob");
+		Load("multiplayerMenu");
+		Assert.Equal("Bob", PhotonNetwork.player.name);
 	}
 
 	[Fact]
@@ -255,6 +261,7 @@ public class LobbyTests : GameTest
 
 		Do("send RoomNamePizza Type Mine", "send Lobby MakeRoom 1", "wait 0.1");
 		Assert.Equal("Mine", PhotonNetwork.room.name);
+		Assert.Equal(7, PhotonNetwork.room.maxPlayers);
 		Assert.Equal(1, (int)PhotonNetwork.room.customProperties["map1"]);
 		Assert.Equal("MultiplayerFreddy", Scene);
 	}
@@ -282,8 +289,8 @@ public class LobbyTests : GameTest
 	{
 		Load("multiplayerMenu");
 		ToBasic();
-		Do("send Lobby GoToChurchJoinScreen");
-		Assert.Equal(new[] { "basicScreen", "churchScreen" }, ScreenFlags());
+		Do("send Lobby GoToChurchJoinScreen", "send Lobby GoToPowerScreen");
+		Assert.Equal(new[] { "churchScreen" }, ScreenFlags());
 		Assert.Equal("MultiplayerChurch", Server.curmap);
 		Assert.Empty(JoinButtons());
 
@@ -300,9 +307,9 @@ public class LobbyTests : GameTest
 		Assert.Equal("AR :2", Get<Text>("Roomlist").text);
 
 		ToBasic();
-		Do("send Lobby GoToPizzaJoinScreen", "wait 0.02");
+		Do("send Lobby GoToPizzaJoinScreen", "wait 0.1");
 		Transform listings = Find("PizzaJoinRoom").transform;
-		Assert.True(listings.childCount >= 2);
+		Assert.Equal(2, listings.childCount);
 		Assert.StartsWith("A 1/", listings.GetChild(0).GetComponent<Text>().text);
 		Assert.StartsWith("B 1/", listings.GetChild(1).GetComponent<Text>().text);
 	}

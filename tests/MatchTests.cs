@@ -77,6 +77,10 @@ public class MatchTests : MatchTest
 		Assert.Equal("Waiting For Playas", Text("RoundTimer"));
 		Do("join Bob", "wait 1");
 		Assert.Equal("Match Timer: 239.0", Text("RoundTimer"));
+		// A new master stores the network time as the round's start; the countdown goes on from where it was.
+		Get<Timer>("PH(Clone)").OnMasterClientSwitched(PhotonNetwork.player);
+		Do("wait 0.02");
+		Assert.StartsWith("Match Timer: 23", Text("RoundTimer"));
 		JeffInFrontOf("PH(Clone)");
 		Attacks(5);
 		Assert.NotNull(Find("DEADJEFF(Clone)"));
@@ -100,7 +104,7 @@ public class MatchTests : MatchTest
 	}
 
 	[Fact]
-	public void InAnotherPlayersRoomTheRoundIsTheRoomsAndPunchesReachOnlyItsMaster()
+	public void InAnotherPlayersRoomTheRoundIsTheRoomsAndPunchesLandAsInAnyRoom()
 	{
 		FromLobby(1, "room Other map1 MultiplayerFreddy");
 		Assert.Equal("MultiplayerFreddy", Scene);
@@ -110,7 +114,12 @@ public class MatchTests : MatchTest
 		Assert.Equal("3:58", Text("UIDeathMatch"));
 		JeffInFrontOf("PH(Clone)");
 		Attacks(1);
-		Assert.Equal(100f, Get<Player>("JEFF(Clone)").health);
+		Assert.Equal(80f, Get<Player>("JEFF(Clone)").health);
+
+		Do("send Canvas TurnOn", "spawn PH 20 1 20 PH PlayerController Network_Observer Attack",
+			"send Canvas TurnOn", "spawn VINCENT 20 1 22 Vincent PlayerController Network_Observer", "wait 0.5");
+		Attacks(1);
+		Assert.Equal(80, Get<Vincent>("VINCENT(Clone)").vincentHealth);
 	}
 
 	[Theory]
@@ -199,7 +208,11 @@ public class MatchTests : MatchTest
 	[Fact]
 	public void FallingIntoTheDeathBarrierLeavesForTheLobby()
 	{
-		Church("spawn PH 0 1 0", "enter DeathBarrier PH(Clone)", "wait 0.1");
+		FromLobby(3);
+		Do("enter DeathBarrier Floor", "wait 0.1");
+		Assert.Equal("MultiplayerChurch", Scene);
+		Do("enter DeathBarrier PH(Clone)", "wait 0.1");
+		Assert.Null(PhotonNetwork.room);
 		Assert.Equal("multiplayerMenu", Scene);
 		Assert.True(Logged("was requested to play"));
 	}

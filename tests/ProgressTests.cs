@@ -168,7 +168,7 @@ public class ProgressTests : GameTest
 		Do("enter Page3 Player");
 		Assert.Null(Find("Camera1"));
 		Assert.NotNull(Find("Camera2"));
-		Assert.Equal(new[] { "pageS", "pageS", "pageS", "pageS", "SWalk" }, Get<AudioSource>("AudioSource").played);
+		Assert.Equal(new[] { "pageS", "pageS", "pageS", "SWalk" }, Get<AudioSource>("AudioSource").played);
 		Assert.Null(Find("FancyText"));
 
 		Do("enter Page4 Player", "enter Page5 Player", "wait 0.1");
@@ -238,6 +238,11 @@ public class ProgressTests : GameTest
 		Assert.InRange(fill.fillAmount, 0.9f, 0.95f);
 		Assert.Equal(0.1f, fill.color.r, 3);
 		Assert.Equal(0.9f, fill.color.g, 3);
+
+		bar.currentVal = 5;
+		Do("send HealthBar CVal");
+		Assert.Equal(0, bar.currentVal);
+		Assert.Equal("Health:0", Get<Text>("HealthText").text);
 	}
 
 	[Fact]

@@ -155,6 +155,7 @@ public class StoreTests : GameTest
 		AdColony.OnV4VCResult(false, "souls", 5);
 		AdColony.OnAdAvailabilityChange(true, "YOUR_V4VC_ZONE_ID");
 		Assert.Equal(5, Souls);
+		Assert.Equal(5, ADManager.GetRegularCreditsAmount());
 		Assert.Equal(2, Ads.GetCounter("V4VC"));
 		Assert.Equal(1, Ads.GetCounter("AdAvailable"));
 		Assert.Equal(0, Ads.GetCounter("VideoFinished"));
@@ -183,7 +184,7 @@ public class StoreTests : GameTest
 	[Theory]
 	[InlineData("PlayVideoZone", "YOUR_VIDEO_ZONE_ID_1")]
 	[InlineData("Interstantial", "YOUR_VIDEO_ZONE_ID_2")]
-	public void InitializeConfiguresItsZoneAndTakesOverVideoFinished(string script, string zone)
+	public void InitializeConfiguresItsZoneAndKeepsTheOtherVideoFinishedHandlers(string script, string zone)
 	{
 		Load("multiplayerMenu");
 		Music.Play();
@@ -193,7 +194,17 @@ public class StoreTests : GameTest
 
 		AdColony.OnVideoStarted();
 		AdColony.OnVideoFinished(true);
-		Assert.Equal(0, Ads.GetCounter("VideoFinished"));
-		Assert.False(Music.isPlaying);
+		Assert.Equal(1, Ads.GetCounter("VideoFinished"));
+		Assert.True(Music.isPlaying);
+	}
+
+	[Fact]
+	public void MenuLoadedAgainKeepsOneAdManagerAndPaysARewardOnce()
+	{
+		Load("multiplayerMenu");
+		Do("send Lobby GoToMainMenu", "wait 0.1");
+		Assert.Single(Object.FindObjectsOfType<ADManager>());
+		AdColony.OnV4VCResult(true, "souls", 5);
+		Assert.Equal(5, Souls);
 	}
 }

@@ -173,7 +173,7 @@ public class StoryTests : GameTest
 		Do("wait 2.5");
 		Assert.Equal(Color.black, Get<GUITexture>("MessageOverlay").color);
 		Assert.Null(Find("FadeOverlay"));
-		Do("wait 5");
+		Do("wait 3");
 		Assert.Equal(Color.black, Get<GUITexture>("FadeOverlay").color);
 	}
 
@@ -184,6 +184,7 @@ public class StoryTests : GameTest
 		Load("Night1");
 		Do("touch 100 100 send TouchPad TouchInput");
 		Assert.True(TouchManager.guiTouch);
+		Assert.False(Logged("Exception"));
 	}
 
 	[Fact]

@@ -6,11 +6,11 @@ public GameObject findtext;
 
 
 /// <summary>
-/// Find only locates active objects, so "FindBC" must already be active.
+/// Shows findtext, the "FindBC" text that stays hidden until the player enters.
 /// </summary>
 public void OnTriggerEnter (Collider col) {
 	if(col.tag == "Player") {
-		GameObject script = GameObject.Find("FindBC");
+		GameObject script = findtext;
 		script.SetActive(true);
 }
 }

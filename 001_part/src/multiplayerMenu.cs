@@ -193,9 +193,7 @@ public void GoToChurchJoinScreen () {
 		chusGO.SetActive(true);
 		mainScreen = false;
 		fightScreen = false;
-		// basicScreen stays true here alongside churchScreen, so the basic screen's buttons still
-		// pass their checks while this screen is open.
-		basicScreen = true;
+		basicScreen = false;
 		storeScreen = false;
 		customScreen = false;
 		freeScreen = false;
@@ -223,8 +221,7 @@ public void GoToWoodsJoinScreen () {
 		wosGO.SetActive(true);
 		mainScreen = false;
 		fightScreen = false;
-		// As with the church screen, basicScreen stays true together with woodsScreen.
-		basicScreen = true;
+		basicScreen = false;
 		storeScreen = false;
 		customScreen = false;
 		freeScreen = false;

@@ -40,8 +40,8 @@ public void OnTriggerEnter (Collider col) {
                 collected = true;
             }
 
-			// If the play count is 1 or higher, play the sound effect, destroy game object, and set collected to true
-            if(PageCount.PlayCount >= 1) {
+			// If the play count is 1 or higher, play the sound effect, destroy game object, and set collected to true; the third page does this below
+            if(PageCount.PlayCount >= 1 && pages.total != 3) {
                 sound.PlayOneShot(pageS);
                 Destroy(Page);
                 collected = true;

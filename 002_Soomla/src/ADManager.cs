@@ -141,6 +141,15 @@ public class ADManager : MonoBehaviour {
 	// DontDestroy on Load.
 	void Awake()
 	{
+		// A second manager, such as the one a reloaded scene brings, goes at once, so the static
+		// AdColony events keep one set of handlers.
+		if(_instance != null && _instance != this)
+		{
+			Destroy(this.gameObject);
+			return;
+		}
+		_instance = this;
+
 		// The zone dictionary is filled before AdColony.Configure reads its ids;
 		// ConfigureADCPlugin does both, in that order.
 		ConfigureADCPlugin ();
@@ -243,11 +252,11 @@ public class ADManager : MonoBehaviour {
 	 */
 	public void HourDamageCheck()
 	{
-		// TimeSpan.Minutes is the minutes component, 0 to 59, of the elapsed time; as an int it
-		// passes this test from 1 upward.
-		if(System.DateTime.Now.Subtract(BuyTime).Minutes >= 0.5f)
+		// TotalHours counts every hour since the purchase; the reward goes once, an hour on.
+		if(System.DateTime.Now.Subtract(BuyTime).TotalHours >= 1)
 		{
 			Debug.Log("Take Away Reward");
+			checkTime = false;
 		}
 	}
 	#endregion
@@ -543,7 +552,7 @@ public class ADManager : MonoBehaviour {
 	
 	public static int GetRegularCreditsAmount()
 	{
-		return spirits;
+		return Soomla.Store.StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SOULS.ItemId);
 	}
 
 	public static int GetRegularSoulsAmount()

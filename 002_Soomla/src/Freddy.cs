@@ -189,17 +189,20 @@ public class Freddy : Photon.MonoBehaviour
     [PunRPC]
     public void RecieveDamage(int damage, PhotonPlayer ID)
     {
-        // Blocked hits take exactly 1 health, whatever the damage is, and this runs on every
-        // client that receives the RPC.
-        if(blocking == true)
+        // Blocked hits take exactly 1 health, whatever the damage is. Both kinds of hit count
+        // only on the owner, so the owner's health is the value that counts.
+        if(blocking == true && photonView.isMine)
         {
             photonView.RPC("BlockHit", PhotonTargets.All, blockHitHash);
             freddyHealth--;
+
+            if (freddyHealth <= 0)
+            {
+                FreddyDie();
+            }
         }
         else
         {
-            // Unblocked damage, the red flash and the death check only run on the owner, so the
-            // owner's health is the value that counts.
             if (photonView.isMine)
             {
                 freddyHealth -= damage;

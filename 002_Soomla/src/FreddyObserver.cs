@@ -15,7 +15,7 @@ public class FreddyObserver : Photon.MonoBehaviour
     private bool gotFirstUpdate;
     void Start()
     {
-        GetComponent<FreddyController>().enabled = true;
+        GetComponent<FreddyController>().enabled = photonView.isMine;
         anim = GetComponent<Animator>();
     }
     void FixedUpdate()

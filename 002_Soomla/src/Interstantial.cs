@@ -12,8 +12,8 @@ public class Interstantial : MonoBehaviour
 	// Called when the scene is loaded.
 	public void Initialize()
 	{
-		// Plain assignment replaces every handler on the static event, including ADManager's.
-		AdColony.OnVideoFinished = OnVideoFinished;
+		// Added beside the other handlers on the static event, such as ADManager's.
+		AdColony.OnVideoFinished += OnVideoFinished;
 		
 		// Set up the ad configuration for the first scene you load.
 		AdColony.Configure(

@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Same as Freddy, but health is a static field, so every Jeff instance in this process shares it.
+/// Same as Freddy, with a health of its own for each Jeff.
 /// </summary>
 public class Jeff : Photon.MonoBehaviour
 {
-    public static int jeffHealth = 100;
+    public int jeffHealth = 100;
     public int ID;
     public bool blocking;
 
@@ -77,7 +77,6 @@ public class Jeff : Photon.MonoBehaviour
         myCam.GetComponent<Camera>().enabled = true;
         myCam.GetComponent<AudioListener>().enabled = true;
         myCam.GetComponent<GUILayer>().enabled = true;
-        // Because health is static, every new Jeff that starts resets the shared health to 100.
         jeffHealth = 100;
         slider.onValueChanged.AddListener(OnSliderChange);
     }
@@ -160,12 +159,17 @@ public class Jeff : Photon.MonoBehaviour
     [PunRPC]
     public void RecieveDamage(int damage, int ID)
     {
-        if (blocking == true)
+        if (blocking == true && photonView.isMine)
         {
             photonView.RPC("BlockHit", PhotonTargets.All, blockHitHash);
 
-            // One point of chip damage, applied on every client.
+            // One point of chip damage, applied on the owner's client.
             jeffHealth--;
+
+            if (jeffHealth <= 0)
+            {
+                JeffDie();
+            }
         }
         else
         {

@@ -119,10 +119,11 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			PhotonNetwork.ConnectUsingSettings("0.1");
 		}
 		// An empty name gets a random "PLAYER" name from 1 to 9998, since Random.Range with ints
-		// excludes the upper bound.
+		// excludes the upper bound; a saved name replaces it.
 		if(string.IsNullOrEmpty(PhotonNetwork.playerName)) {
 			PhotonNetwork.playerName = "PLAYER"+ Random.Range(1,9999);
-		} else {
+		}
+		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("Name"))) {
 			string Name = PlayerPrefs.GetString("Name");
 			PhotonNetwork.player.name = Name;
 		}
@@ -372,9 +373,8 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 		
 		if(nobodySelected == false) {
 			ccButton.GetComponent<Animator>().enabled = false;
-			// Color takes floats from 0 to 1, so 202 and 234 are clamped and give full red and
-			// blue.
-			bText.color = new Color(202, 0, 234);
+			// Color takes floats from 0 to 1, so the purple's bytes are scaled down.
+			bText.color = new Color(202 / 255f, 0, 234 / 255f);
 		}
 
 
@@ -445,12 +445,16 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 
 		souls = StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SOULS.ItemId);
 
-		// Fewer than 2 souls disables the three buttons; nothing here enables them again when the
-		// balance rises.
+		// Fewer than 2 souls disables the three buttons; they are enabled again when the balance
+		// rises.
 		if(souls < 2) {
 			defButtn.enabled = false;
 			damButtn.enabled = false;
 			helButtn.enabled = false;
+		} else {
+			defButtn.enabled = true;
+			damButtn.enabled = true;
+			helButtn.enabled = true;
 		}
 		
 		print ("name : " + PlayerPrefs.GetString("Name"));
@@ -478,7 +482,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			string[] roomPropsInLobby = {Map1Key, "ai"};
 			curmap = "MultiplayerFreddy";
 			
-			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby };
+			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby, MaxPlayers = 7 };
 			// roomName comes from the active room-name field; a duplicate name makes creation fail
 			// and calls OnPhotonCreateRoomFailed.
 			PhotonNetwork.CreateRoom(roomName, roomOptions, TypedLobby.Default);
@@ -488,7 +492,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			string[] roomPropsInLobby = {Map2Key, "ai"};
 			curmap = "MultiplayerWoods";
 			
-			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby };
+			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby, MaxPlayers = 7 };
 			PhotonNetwork.CreateRoom(roomName, roomOptions, TypedLobby.Default);
 		}
 		if(num == 3) {
@@ -496,7 +500,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			string[] roomPropsInLobby = {Map3Key, "ai"};
 			curmap = "MultiplayerChurch";
 			
-			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby };
+			RoomOptions roomOptions = new RoomOptions() { customRoomProperties = rcp, customRoomPropertiesForLobby = roomPropsInLobby, MaxPlayers = 7 };
 			PhotonNetwork.CreateRoom(roomName, roomOptions, TypedLobby.Default);
 		}
 	}

@@ -9,7 +9,7 @@ public class PH : Photon.MonoBehaviour
 	public float fireRate;
 	private float nextFireTime;
 	public float generalSpeed;
-	public static int phHealth = 100;
+	public int phHealth = 100;
 	PlayerController pScript;
 	ImageFade redScreen;
 	GameObject pauseGO;
@@ -46,6 +46,8 @@ public class PH : Photon.MonoBehaviour
 			this.bar = FindObjectOfType<barScript> ().GetComponent<barScript> ();
 			Initialize ();
 			healthBar.SetActive (false);
+		} else {
+			enabled = false;
 		}
 	}
 
@@ -92,27 +94,27 @@ public class PH : Photon.MonoBehaviour
 		if (Physics.Raycast(shootp.position, fwd, out hit, 3)){
 			if(hit.transform.tag == "Sonic"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "Slenderman"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "Freddy"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);				
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
 			}
 			if(hit.transform.tag == "Jeff"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);				
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
 			}
 			if(hit.transform.tag == "Vincent"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "PH"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, ID);
+				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 		}
 	}
@@ -124,9 +126,12 @@ public class PH : Photon.MonoBehaviour
 
 	[PunRPC]
 	public void RecieveDamage(int damage, int ID){
-		if (blocking) {
+		if (blocking && photonView.isMine) {
 			photonView.RPC ("BlockHit", PhotonTargets.All, blockHitHash);
 			phHealth -= 1;
+			if (phHealth <= 0) {
+				PHDie ();
+			}
 		} else {
 			if (photonView.isMine) {
 				phHealth -= damage;

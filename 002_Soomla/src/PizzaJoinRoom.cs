@@ -13,6 +13,7 @@ public class PizzaJoinRoom : Photon.MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		foreach(Transform listing in gameObject.transform) Destroy(listing.gameObject);
 		foreach(RoomInfo game in PhotonNetwork.GetRoomList())
 		{
 			GameObject tempListing = Instantiate(itemPrefab) as GameObject;

@@ -15,9 +15,8 @@ public class PlayVideoZone : MonoBehaviour {
 	// Called when the scene is loaded.
 	public void Initialize()
 	{
-		// Plain assignment removes every other OnVideoFinished handler, including ADManager's
-		// music resume.
-		AdColony.OnVideoFinished = OnVideoFinished; // Not required if not using
+		// Added beside the other OnVideoFinished handlers, such as ADManager's music resume.
+		AdColony.OnVideoFinished += OnVideoFinished; // Not required if not using
 													// Callbacks in your application. 
 		
 		// Set up the ad configuration for the first scene you load.

@@ -190,27 +190,27 @@ public class Player : Photon.MonoBehaviour
 		if (Physics.Raycast(shootPos.position, fwd, out hit, 3)){
 			if(hit.transform.tag == "Sonic"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);
 			}
 			if(hit.transform.tag == "Slenderman"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);
 			}
 			if(hit.transform.tag == "Freddy"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);				
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);				
 			}
 			if(hit.transform.tag == "PH"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);
 			}
 			if(hit.transform.tag == "Jeff"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);				
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);				
 			}
 			if(hit.transform.tag == "Vincent"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.RPC("RecieveDamage",PhotonTargets.MasterClient, damage, PhotonNetwork.player);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, PhotonNetwork.player);
 			}
 		}
 	}
@@ -223,10 +223,13 @@ public class Player : Photon.MonoBehaviour
 	[PunRPC]
 	public void RecieveDamage(float damage, PhotonPlayer ID){
 
-		if (blocking ) {
+		if (blocking && photonView.isMine) {
 			GetComponent<AudioSource> ().PlayOneShot (blockSound);
 			photonView.RPC ("BlockHit", PhotonTargets.All,blockHitHash);
 			health -= blockDamage;
+			if (health <= 0) {
+				photonView.RPC ("Die", PhotonTargets.All,ID);
+			}
 		} else {
 			if (photonView.isMine) {
 				GetComponent<AudioSource> ().PlayOneShot (hittingSound);
@@ -235,7 +238,7 @@ public class Player : Photon.MonoBehaviour
 				photonView.RPC ("Hit", PhotonTargets.All, hitHash);
 
 				if (health <= 0) {
-					photonView.RPC ("Die", PhotonTargets.MasterClient,ID);
+					photonView.RPC ("Die", PhotonTargets.All,ID);
 				}
 			}
 		}
@@ -254,33 +257,33 @@ public class Player : Photon.MonoBehaviour
 
 			if (gameObject.tag == "Freddy") {
 				PhotonNetwork.Instantiate ("DEADFREDX", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 			if (gameObject.tag == "Jeff") {
 				PhotonNetwork.Instantiate ("DEADJEFF", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 			if (gameObject.tag == "Sonic") {
 				PhotonNetwork.Instantiate ("DEADSONIX", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 			if (gameObject.tag == "Slenderman") {
 				PhotonNetwork.Instantiate ("DEADSLENDERMAN", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 			if (gameObject.tag == "PH") {
 				PhotonNetwork.Instantiate ("DEADPH", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 			if (gameObject.tag == "Vincent") {
 				PhotonNetwork.Instantiate ("DEADVINCENT", transform.position, transform.rotation, 0);
+				photonView.RPC ("FindKiller", PhotonTargets.All, suspect);
 				PhotonNetwork.Destroy (gameObject);
-				photonView.RPC ("FindKiller", PhotonTargets.MasterClient, suspect);
 			}
 		}
 	}
@@ -385,7 +388,7 @@ public class Player : Photon.MonoBehaviour
 	}
 
 	public void EndGame(){
-		if (addedXP == false) {
+		if (addedXP == false && photonView.isMine) {
 
 			if (spwn.killCount == 0) {
 				gainTxt.text = "Better Luck Next Time";

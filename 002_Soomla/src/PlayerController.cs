@@ -122,11 +122,11 @@ public class PlayerController : Photon.MonoBehaviour {
             } else {
  
                 movement *= sidestepSpeed * inputAbs.x;
-            }
                 anim.SetBool("isWalking", true);
                 anim.SetBool("isWalkingBack", false);
                 anim.SetBool("isIdle", false);
                 FireRate();
+            }
             //Move the character based on our movement vector and rotation
             myTransform.Translate(movement);
         }

@@ -33,6 +33,7 @@ public class Respawn : Photon.MonoBehaviour {
 		spawnGO = GameObject.Find("_SCRIPTS");
 		spawn = spawnGO.GetComponent<Spawn>();
 
+		if (photonView.isMine) {
 		if (gameObject.tag == "Slenderman") {
 			photonView.RPC("playsound" ,PhotonTargets.All,2);
 		}
@@ -55,6 +56,7 @@ public class Respawn : Photon.MonoBehaviour {
 		}
 				
 		photonView.RPC("PlayDead",PhotonTargets.All, deadHash);
+		}
 
 		StartCoroutine(RespawnDuh());
 	}

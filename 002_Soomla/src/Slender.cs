@@ -4,7 +4,7 @@ using UnityEngine.Events;
 public class Slender : Photon.MonoBehaviour
 {
 
-    public static int slenderHealth = 100;
+    public int slenderHealth = 100;
     public int ID;
     public int damage;
     public float fireRate;
@@ -44,6 +44,10 @@ public class Slender : Photon.MonoBehaviour
             this.bar = FindObjectOfType<barScript>().GetComponent<barScript>();
             Initialize();
             healthBar.SetActive(false);
+        }
+        else
+        {
+            enabled = false;
         }
     }
     void Start()
@@ -126,10 +130,14 @@ public class Slender : Photon.MonoBehaviour
     [PunRPC]
     public void RecieveDamage(int damage,int ID)
     {
-        if (blocking)
+        if (blocking && photonView.isMine)
         {
             photonView.RPC("BlockHit", PhotonTargets.All, blockHitHash);
             slenderHealth -= 1;
+            if (slenderHealth <= 0)
+            {
+                SlenderDie();
+            }
             return;
         }
         if(photonView.isMine)

@@ -13,7 +13,7 @@ public class Sonix : Photon.MonoBehaviour
     private float currentVal;
 
     public int ID;
-    public static int sonixHealth = 100;
+    public int sonixHealth = 100;
     public int damage;
 
     public float fireRate;
@@ -153,10 +153,14 @@ public class Sonix : Photon.MonoBehaviour
     [PunRPC]
     public void RecieveDamage(int damage, int ID)
     {
-        if (blocking)
+        if (blocking && photonView.isMine)
         {
             photonView.RPC("BlockHit", PhotonTargets.All, blockHitHash);
             sonixHealth = sonixHealth - 3;
+            if (sonixHealth <= 0)
+            {
+                SonixDie();
+            }
         }
         else
         {

@@ -110,18 +110,18 @@ public class SonixController : Photon.MonoBehaviour {
             } else {
  
                 movement *= sidestepSpeed * inputAbs.x;
-            }
-            //Move the character based on our movement vector and rotation
-             
                 anim.SetBool("isWalking", false);
                 anim.SetBool("isWalkingBack", false);
                 anim.SetBool("isIdle", false);
+            }
+            //Move the character based on our movement vector and rotation
+             
            myTransform.Translate(movement);
         }
         else {
             anim.SetBool("isIdle", true);
                 anim.SetBool("isWalking", false);
-                anim.SetBool("isBWalking", false);
+                anim.SetBool("isWalkingBack", false);
           
         }
  

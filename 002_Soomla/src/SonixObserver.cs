@@ -19,7 +19,7 @@ public class SonixObserver : Photon.MonoBehaviour {
  
     void Start() {
          
-        GetComponent<SonixController>().enabled = true;
+        GetComponent<SonixController>().enabled = photonView.isMine;
        
         anim = GetComponent<Animator>();
     }

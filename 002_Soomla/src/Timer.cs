@@ -177,9 +177,10 @@ const string StartTimeKey = "st";
     {
         // important to check if the start time is set in the update of properties.
         // When another player becomes Master (e.g. if the creator of the room left before the round started), this may happen, too.
+        // The stored value is the network time the round started at, so the countdown loses the time passed since then.
         if (propertiesThatChanged.ContainsKey(StartTimeKey))
         {
-            this.StartTime = (double)propertiesThatChanged[StartTimeKey];
+            this.StartTime -= (PhotonNetwork.time - (double)propertiesThatChanged[StartTimeKey]) * SecondsPerTurn * 0.01;
             
         }
     }

@@ -7,7 +7,7 @@ public class TouchManager : MonoBehaviour {
 		//check if this script has a guitexture attached
 		if(GetComponent<GUITexture>() != null) {
 			//check the first touch
-			if(GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) {
+			if(Input.touchCount > 0 && GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) {
 				guiTouch = true;
 				switch(Input.GetTouch(0).phase) {
 				case TouchPhase.Began:
@@ -27,7 +27,7 @@ public class TouchManager : MonoBehaviour {
 				}
 			}
 			//check the second touch
-			if(GetComponent<GUITexture>().HitTest(Input.GetTouch(1).position)) {
+			if(Input.touchCount > 1 && GetComponent<GUITexture>().HitTest(Input.GetTouch(1).position)) {
 				guiTouch = true;
 				switch(Input.GetTouch(1).phase) {
 				case TouchPhase.Began:

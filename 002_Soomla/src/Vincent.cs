@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Vincent : Photon.MonoBehaviour
 {
 
-    public static int vincentHealth = 100;
+    public int vincentHealth = 100;
     public int ID;
     public int damage;
     public float fireRate;
@@ -49,6 +49,10 @@ public class Vincent : Photon.MonoBehaviour
             bar = FindObjectOfType<barScript>().GetComponent<barScript>();
             Initialize();
             healthBar.SetActive(false);
+        }
+        else
+        {
+            enabled = false;
         }
     }
 
@@ -139,10 +143,14 @@ public class Vincent : Photon.MonoBehaviour
     [PunRPC]
     public void RecieveDamage(int damage, int ID)
     {
-        if (blocking)
+        if (blocking && photonView.isMine)
         {
             photonView.RPC("BlockHit", PhotonTargets.All, blockHitHash);
             vincentHealth -= 1;
+            if (vincentHealth <= 0)
+            {
+                VincentDie();
+            }
         }        
         else
         {

@@ -93,7 +93,7 @@ public class VincentController : Photon.MonoBehaviour
         {
             anim.SetBool("isIdle", true);
             anim.SetBool("isWalking", false);
-            anim.SetBool("isBWalking", false);
+            anim.SetBool("isWalkingBack", false);
             anim.SetBool("isWalkingLeft", false);
         }
 

@@ -41,7 +41,7 @@ public class barScript : MonoBehaviour {
     }
     public void CVal()
     {
-        Value = currentVal -= 10;
+        CurrentVal = currentVal - 10;
     }
     public float CurrentVal
     {

@@ -61,6 +61,7 @@ public class fade : MonoBehaviour
 				yield return null;
 			}
 			overlay.color = Color.black;
+			yield break;
 		}
 		overlay.gameObject.SetActive(true);
 		overlay.color = Color.clear;
