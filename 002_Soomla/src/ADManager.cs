@@ -521,7 +521,6 @@ public class ADManager : MonoBehaviour {
 	public static void AddToEnergy(int amountToAddToEnergy)
 	{
 		energy += amountToAddToEnergy;
-		int InitialBalanceEnergy = GamePlayerPrefs.GetInt("EnergyBalance", energy);
 		GamePlayerPrefs.SetInt("EnergyBalance", energy);
 	}
 	
