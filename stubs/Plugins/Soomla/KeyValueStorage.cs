@@ -1,5 +1,5 @@
 // Stand-in for Soomla's key-value storage: string values kept in the file "soomla.txt" under
-// Application.persistentDataPath, one escaped key=value a line, read on every look-up and written on every change.
+// Application.persistentDataPath, one escaped key=value a line, read once per folder and written on every change.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -9,6 +9,9 @@ namespace Soomla
 {
 	public static class KeyValueStorage
 	{
+		static Dictionary<string, string> values;
+		static string loadedFrom;
+
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "soomla.txt"); } }
 
 		/// <summary>The stored value, or null for a key never set.</summary>
@@ -33,14 +36,16 @@ namespace Soomla
 
 		static Dictionary<string, string> Read()
 		{
-			Dictionary<string, string> all = new Dictionary<string, string>();
-			if (!File.Exists(FilePath)) return all;
-			foreach (string line in File.ReadAllLines(FilePath))
+			if (values != null && loadedFrom == FilePath) return values;
+			loadedFrom = FilePath;
+			values = new Dictionary<string, string>();
+			if (!File.Exists(loadedFrom)) return values;
+			foreach (string line in File.ReadAllLines(loadedFrom))
 			{
 				int eq = line.IndexOf('=');
-				if (eq >= 0) all[Unescape(line.Substring(0, eq))] = Unescape(line.Substring(eq + 1));
+				if (eq >= 0) values[Unescape(line.Substring(0, eq))] = Unescape(line.Substring(eq + 1));
 			}
-			return all;
+			return values;
 		}
 
 		static void Write(Dictionary<string, string> all)
