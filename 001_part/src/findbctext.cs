@@ -10,8 +10,7 @@ public GameObject findtext;
 /// </summary>
 public void OnTriggerEnter (Collider col) {
 	if(col.tag == "Player") {
-		GameObject script = findtext;
-		script.SetActive(true);
+		findtext.SetActive(true);
 }
 }
 }

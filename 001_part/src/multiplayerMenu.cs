@@ -59,14 +59,9 @@ public void GoToMainMenu () {
 /// behind the fight panel.
 /// </summary>
 public void GoToFightScreen () {
-    bool target = true;
-    bool matches = (mainScreen == target);
-	
-	if(matches){
-	    int i = 0;
-	    GameObject[] objects = _FS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (mainScreen){
+	    for(int i = 0; i < _FS.Length; i ++){
+		_FS[i].SetActive(false);
 	    }
 
 		// The target panel is shown after the hide loop, so listing it in its own array does not
@@ -88,14 +83,9 @@ public void GoToFightScreen () {
 }
 
 public void GoToBasicScreen () {
-	bool target = true;
-	bool matches = (fightScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _BS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (fightScreen){
+	    for(int i = 0; i < _BS.Length; i ++){
+		_BS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -122,14 +112,9 @@ public void GoToBasicScreen () {
 /// returns to the main screen, not to basic.
 /// </summary>
 public void GoToStorefromScreen () {
-	bool target = true;
-	bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _SS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _SS.Length; i ++){
+		_SS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -149,14 +134,9 @@ public void GoToStorefromScreen () {
 }
 
 public void GoToPizzaJoinScreen () {
-    bool target = true;
-    bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _PIZS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _PIZS.Length; i ++){
+		_PIZS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -179,14 +159,9 @@ public void GoToPizzaJoinScreen () {
 }
 
 public void GoToChurchJoinScreen () {
-    bool target = true;
-    bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _CHUS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _CHUS.Length; i ++){
+		_CHUS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -207,14 +182,9 @@ public void GoToChurchJoinScreen () {
 }
 
 public void GoToWoodsJoinScreen () {
-    bool target = true;
-    bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _WOS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _WOS.Length; i ++){
+		_WOS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -235,14 +205,9 @@ public void GoToWoodsJoinScreen () {
 }
 
 public void GoToStoreScreen () {
-	bool target = true;
-	bool matches = (mainScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _SS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (mainScreen){
+	    for(int i = 0; i < _SS.Length; i ++){
+		_SS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -266,14 +231,9 @@ public void GoToStoreScreen () {
 /// click instead of cutting it off.
 /// </summary>
 public void GoToFreefromScreen () {
-	bool target = true;
-	bool matches = (storeScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _FRS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (storeScreen){
+	    for(int i = 0; i < _FRS.Length; i ++){
+		_FRS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -294,14 +254,9 @@ public void GoToFreefromScreen () {
 }
 
 public void GoToCharacterFromBasicScreen () {
-    bool target = true;
-    bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _CUFS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _CUFS.Length; i ++){
+		_CUFS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -321,14 +276,9 @@ public void GoToCharacterFromBasicScreen () {
 }
 
 public void GoToCustomScreen () {
-    bool target = true;
-    bool matches = (mainScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _CUS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (mainScreen){
+	    for(int i = 0; i < _CUS.Length; i ++){
+		_CUS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -348,14 +298,9 @@ public void GoToCustomScreen () {
 }
 
 public void GoToFreeScreen () {
-    bool target = true;
-    bool matches = (mainScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _FRS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (mainScreen){
+	    for(int i = 0; i < _FRS.Length; i ++){
+		_FRS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -376,14 +321,9 @@ public void GoToFreeScreen () {
 }
 
 public void GoToPowerScreen () {
-    bool target = true;
-    bool matches = (basicScreen == target);
-
-	if (matches){
-	    int i = 0;
-	    GameObject[] objects = _PS;
-	    for(; i < objects.Length; i ++){
-		objects[i].SetActive(false);
+	if (basicScreen){
+	    for(int i = 0; i < _PS.Length; i ++){
+		_PS[i].SetActive(false);
 	    }
 	    
 		audioSource.PlayOneShot(forwardNoise);
@@ -406,10 +346,7 @@ public void GoToPowerScreen () {
 /// Leave methods do not use the arrays; they hide exactly one panel and show the parent one.
 /// </summary>
 public void LeaveFightScreen () {
-	bool target = true;
-	bool matches = (fightScreen == target);
-
-	if (matches){
+	if (fightScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    msGO.SetActive(true);
 	    fsGO.SetActive(false);
@@ -428,10 +365,7 @@ public void LeaveFightScreen () {
 }
 
 public void LeaveStoreScreen () {
-	bool target = true;
-	bool matches = (storeScreen == target);
-
-	if (matches){
+	if (storeScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    msGO.SetActive(true);
 	    stsGO.SetActive(false);
@@ -450,10 +384,7 @@ public void LeaveStoreScreen () {
 }
 
 public void LeaveCustomScreen () {
-	bool target = true;
-	bool matches = (customScreen == target);
-
-	if (matches){
+	if (customScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    msGO.SetActive(true);
 	    cusGO.SetActive(false);
@@ -472,10 +403,7 @@ public void LeaveCustomScreen () {
 }
 
 public void LeaveFreeScreen () {
-	bool target = true;
-	bool matches = (freeScreen == target);
-
-	if (matches){
+	if (freeScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    frsGO.SetActive(false);
 	    msGO.SetActive(true);
@@ -497,10 +425,7 @@ public void LeaveFreeScreen () {
 /// Returns to the basic screen rather than the main screen, matching where GoToPowerScreen starts.
 /// </summary>
 public void LeavePowerScreen () {
-	bool target = true;
-	bool matches = (powerScreen == target);
-
-	if (matches){
+	if (powerScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    psGO.SetActive(false);
 	    bsGO.SetActive(true);
@@ -522,10 +447,7 @@ public void LeavePowerScreen () {
 /// Backs out one level to the fight screen.
 /// </summary>
 public void LeaveBasicScreen () {
-	bool target = true;
-	bool matches = (basicScreen == target);
-
-	if (matches){
+	if (basicScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    bsGO.SetActive(false);
 	    fsGO.SetActive(true);
@@ -544,10 +466,7 @@ public void LeaveBasicScreen () {
 }
 
 public void LeaveFromCharacterScreen () {
-	bool target = true;
-	bool matches = (customfromScreen == target);
-
-	if (matches){
+	if (customfromScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    cufGO.SetActive(false);
 	    bsGO.SetActive(true);
@@ -566,10 +485,7 @@ public void LeaveFromCharacterScreen () {
 }
 
 public void LeaveFromPizzaScreen () {
-	bool target = true;
-	bool matches = (pizzaScreen == target);
-
-	if (matches){
+	if (pizzaScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    // The argument 1 here and 2 in the woods exit tell the DestroyButtons receiver which join
 	    // screen is closing.
@@ -594,10 +510,7 @@ public void LeaveFromPizzaScreen () {
 /// Unlike the pizza and woods exits, this one sends no DestroyButtons message.
 /// </summary>
 public void LeaveFromChurchJoinScreen () {
-	bool target = true;
-	bool matches = (churchScreen == target);
-
-	if (matches){
+	if (churchScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    chusGO.SetActive(false);
 	    bsGO.SetActive(true);
@@ -616,10 +529,7 @@ public void LeaveFromChurchJoinScreen () {
 }
 
 public void LeaveFromWoodsJoinScreen () {
-	bool target = true;
-	bool matches = (woodsScreen == target);
-
-	if (matches){
+	if (woodsScreen){
 	    audioSource.PlayOneShot(backNoise);
 	    SendMessage("DestroyButtons", 2);
 	    wosGO.SetActive(false);

@@ -25,7 +25,6 @@ public void Awake(){
 	Reset();
 }
 public void Reset (){
-	GameObject slenderman = GameObject.Find("Slenderman");
 	total = 0;
     calledFunction = false;
 	completed = false;
@@ -56,7 +55,6 @@ public void ActivateSlender () {
 	// Declaring variables
 	GameObject Slenderman = GameObject.Find("Slenderman");
     Animator anim = Slenderman.GetComponent<Animator>();
-	GameObject nextlevel = GameObject.Find("nextlevel");
 	AudioSource sound = GameObject.Find("AudioSource").GetComponent<AudioSource>();
 	
 	// Turns on text
