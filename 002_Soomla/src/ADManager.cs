@@ -188,23 +188,23 @@ public class ADManager : MonoBehaviour {
 	/// </summary>
 	public static void HealthIncrease()
 	{
-			Hashtable something = new Hashtable();
-			something.Add(ADManager.HealthKey, 1);
-			PhotonNetwork.player.SetCustomProperties(something);
+			Hashtable properties = new Hashtable();
+			properties.Add(ADManager.HealthKey, 1);
+			PhotonNetwork.player.SetCustomProperties(properties);
 	}
 
 	public static void DamageIncrease()
 	{
-			Hashtable something = new Hashtable();
-			something.Add(ADManager.DamageKey, 1);
-			PhotonNetwork.player.SetCustomProperties(something);
+			Hashtable properties = new Hashtable();
+			properties.Add(ADManager.DamageKey, 1);
+			PhotonNetwork.player.SetCustomProperties(properties);
 	}
 
 	public static void DefenseIncrease()
 	{
-			Hashtable something = new Hashtable();
-			something.Add(ADManager.DefenseKey, 1);
-			PhotonNetwork.player.SetCustomProperties(something);
+			Hashtable properties = new Hashtable();
+			properties.Add(ADManager.DefenseKey, 1);
+			PhotonNetwork.player.SetCustomProperties(properties);
 	}
 	
 
@@ -401,11 +401,10 @@ public class ADManager : MonoBehaviour {
 	{
 		curXP = 0;
 		maxXP += 10;
-		// Pre-increment, so the saved value is the new level.
-		int InitialBalanceLevel = ++level;
+		level++;
 		GamePlayerPrefs.SetInt("XPBalance", curXP);
 		GamePlayerPrefs.SetInt("MXPBalance", maxXP);
-		GamePlayerPrefs.SetInt("Level", InitialBalanceLevel);
+		GamePlayerPrefs.SetInt("Level", level);
 		leveledUp = true;
 		print ("upgraded level");
 	}
@@ -416,8 +415,8 @@ public class ADManager : MonoBehaviour {
 	public static void ResetUpgrades()
 	{
 		//Ensure there are no powerups
-		string[] s = {DamageKey, DefenseKey, HealthKey};
-		PhotonNetwork.RemovePlayerCustomProperties(s);
+		string[] keys = {DamageKey, DefenseKey, HealthKey};
+		PhotonNetwork.RemovePlayerCustomProperties(keys);
 	}
 	
 	
@@ -539,7 +538,6 @@ public class ADManager : MonoBehaviour {
 	{
 		// No level-up happens here; Update picks it up on the next frame once curXP reaches maxXP.
 		curXP += amountToAddToXP;
-		int InitialBalanceCurXP = GamePlayerPrefs.GetInt("XPBalance", curXP);
 		GamePlayerPrefs.SetInt("XPBalance", curXP);
 		
 	}
