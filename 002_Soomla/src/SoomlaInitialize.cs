@@ -21,43 +21,43 @@ public class SoomlaInitialize : MonoBehaviour
 	public void OnMarketPurchase(PurchasableVirtualItem pvi, string payload, Dictionary<string, string> extra)
 		{
 			switch (pvi.ID) {
-			case "9_souls":
+			case ClashIStoreAssets.NINE_SOULS_ID:
 				ADManager.AddToSouls (9);
 				a.PlayOneShot (cash);
 				break;
-			case "27_souls":
+			case ClashIStoreAssets.TWENTYSEVEN_SOULS_ID:
 				ADManager.AddToSouls (27);
 				a.PlayOneShot (cash);
 				break;
-			case "48_souls":
+			case ClashIStoreAssets.FORTYEIGHT_SOULS_ID:
 				ADManager.AddToSouls (48);
 				a.PlayOneShot (cash);
 				break;
-			case "100_souls":
+			case ClashIStoreAssets.ONEHUNDRED_SOULS_ID:
 				ADManager.AddToSouls (100);
 				a.PlayOneShot (cash);
 				break;
-			case "250_souls":
+			case ClashIStoreAssets.TWOHUNDREDFIFTY_SOULS_ID:
 				ADManager.AddToSouls (250);
 				a.PlayOneShot (cash);
 				break;
-			case "15_spirits":
+			case ClashIStoreAssets.SPIRITS_15_ID:
 				ADManager.AddToSpirits (15);
 				a.PlayOneShot (cash);
 				break;
-			case "45_spirits":
+			case ClashIStoreAssets.SPIRITS_45_ID:
 				ADManager.AddToSpirits (45);
 				a.PlayOneShot (cash);
 				break;
-			case "80_spirits":
+			case ClashIStoreAssets.SPIRITS_80_ID:
 				ADManager.AddToSpirits (80);
 				a.PlayOneShot (cash);
 				break;
-			case "165_spirits":
+			case ClashIStoreAssets.SPIRITS_165_ID:
 				ADManager.AddToSpirits (165);
 				a.PlayOneShot (cash);
 				break;
-			case "335_spirits":
+			case ClashIStoreAssets.SPIRITS_335_ID:
 				ADManager.AddToSpirits (335);
 				a.PlayOneShot (cash);
 				break;

@@ -35,13 +35,13 @@ namespace Soomla
         public static VirtualCurrency SOULS = new VirtualCurrency(
                 "souls", // name
                 "",                          // description
-                "souls"                                   // item id
+                SOULS_ID                                   // item id
             );
 
         public static VirtualCurrency SPIRITS = new VirtualCurrency(
                 "spirits", // name
                 "",                          // description
-                "spirits"                                   // item id
+                SPIRITS_ID                                   // item id
             );
 
 
@@ -51,14 +51,14 @@ namespace Soomla
         public static VirtualGood SONIC_ = new LifetimeVG( 
                 "sanic!",                                    // name
                 "hyjggv",     // description
-                "sonic_exe",                                // item id
-                new PurchaseWithMarket("sonic_exe", 3.99)
+                SONIC_ID,                                // item id
+                new PurchaseWithMarket(SONIC_ID, 3.99)
             );
         public static VirtualGood VINCENT_ = new LifetimeVG(
                 "Vincent The Killer",                                    // name
                 "hyjggv",     // description
-                "vincent",                                // item id
-                new PurchaseWithMarket("vincent", 2.99)
+                VINCENT_ID,                                // item id
+                new PurchaseWithMarket(VINCENT_ID, 2.99)
             );
 
 
@@ -69,46 +69,46 @@ namespace Soomla
         public static VirtualCurrencyPack NINE_SOULS = new VirtualCurrencyPack(
                 "9 Souls",                                    // name
                 "hyjggv",     // description
-                "9_souls",                                // item id
+                NINE_SOULS_ID,                                // item id
                 9,
                 SOULS.ItemId,
-                new PurchaseWithMarket("9_souls", 0.99)
+                new PurchaseWithMarket(NINE_SOULS_ID, 0.99)
             );
 
         public static VirtualCurrencyPack TWENTYSEVEN_SOULS = new VirtualCurrencyPack(
                 "27 Souls",                                    // name
                 "hyjggv",     // description
-                "27_souls",                                // item id
+                TWENTYSEVEN_SOULS_ID,                                // item id
                 27,
                 SOULS.ItemId,
-                new PurchaseWithMarket("27_souls", 2.99)
+                new PurchaseWithMarket(TWENTYSEVEN_SOULS_ID, 2.99)
             );
 
         public static VirtualCurrencyPack FORTYEIGHT_SOULS = new VirtualCurrencyPack(
                 "48 Souls",                                    // name
                 "hyjggv",     // description
-                "48_souls",                                // item id
+                FORTYEIGHT_SOULS_ID,                                // item id
                 48,
                 SOULS.ItemId,
-                new PurchaseWithMarket("48_souls", 4.99)
+                new PurchaseWithMarket(FORTYEIGHT_SOULS_ID, 4.99)
             );
 
         public static VirtualCurrencyPack ONEHUNDRED_SOULS = new VirtualCurrencyPack(
                 "100 Souls",                                    // name
                 "hyjggv",     // description
-                "100_souls",                                // item id
+                ONEHUNDRED_SOULS_ID,                                // item id
                 100,
                 SOULS.ItemId,
-                new PurchaseWithMarket("100_souls", 9.99)
+                new PurchaseWithMarket(ONEHUNDRED_SOULS_ID, 9.99)
             );
 
         public static VirtualCurrencyPack TWOHUNDREDFIFTY_SOULS = new VirtualCurrencyPack(
                 "250 Souls",                                    // name
                 "hyjggv",     // description
-                "250_souls",                                // item id
+                TWOHUNDREDFIFTY_SOULS_ID,                                // item id
                 250,
                 SOULS.ItemId,
-                new PurchaseWithMarket("250_souls", 19.99)
+                new PurchaseWithMarket(TWOHUNDREDFIFTY_SOULS_ID, 19.99)
             );
 
 
@@ -119,46 +119,46 @@ namespace Soomla
         public static VirtualCurrencyPack SPIRITS_15 = new VirtualCurrencyPack(
                 "15 spirits",                                    // name
                 "hyjggv",     // description
-                "15_spirits",                                // item id
+                SPIRITS_15_ID,                                // item id
                 15,
                 SPIRITS.ItemId,
-                new PurchaseWithMarket("15_spirits", 0.99)
+                new PurchaseWithMarket(SPIRITS_15_ID, 0.99)
             );
 
         public static VirtualCurrencyPack SPIRITS_45 = new VirtualCurrencyPack(
                 "45 spirits",                                    // name
                 "hyjggv",     // description
-                "45_spirits",                                // item id
+                SPIRITS_45_ID,                                // item id
                 45,
                 SPIRITS.ItemId,
-                new PurchaseWithMarket("45_spirits", 2.99)
+                new PurchaseWithMarket(SPIRITS_45_ID, 2.99)
             );
 
         public static VirtualCurrencyPack SPIRITS_80 = new VirtualCurrencyPack(
                 "80 spirits",                                    // name
                 "hyjggv",     // description
-                "80_spirits",                                // item id
+                SPIRITS_80_ID,                                // item id
                 80,
                 SPIRITS.ItemId,
-                new PurchaseWithMarket("80_spirits", 4.99)
+                new PurchaseWithMarket(SPIRITS_80_ID, 4.99)
             );
 
         public static VirtualCurrencyPack SPIRITS_165 = new VirtualCurrencyPack(
                 "165 spirits",                                    // name
                 "hyjggv",     // description
-                "165_spirits",                                // item id
+                SPIRITS_165_ID,                                // item id
                 165,
                 SPIRITS.ItemId,
-                new PurchaseWithMarket("165_spirits", 9.99)
+                new PurchaseWithMarket(SPIRITS_165_ID, 9.99)
             );
 
         public static VirtualCurrencyPack SPIRITS_335 = new VirtualCurrencyPack(
                 "335 spirits",                                    // name
                 "hyjggv",     // description
-                "335_spirits",                                // item id
+                SPIRITS_335_ID,                                // item id
                 335,
                 SPIRITS.ItemId,
-                new PurchaseWithMarket("335_spirits", 19.99)
+                new PurchaseWithMarket(SPIRITS_335_ID, 19.99)
             );
 
 
