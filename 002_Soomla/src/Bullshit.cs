@@ -41,7 +41,7 @@ public class Bullshit : Photon.MonoBehaviour {
 			photonView.RPC("FindKiller", PhotonTargets.AllBuffered, suspect);
 			// The death count goes into player custom properties so every client sees the total.
 			var deaths = ++deathCount;
-			ExitGames.Client.Photon.Hashtable props = new ExitGames.Client.Photon.Hashtable() {{"Deaths", deaths}};
+			ExitGames.Client.Photon.Hashtable props = new ExitGames.Client.Photon.Hashtable() {{Player.DeathKey, deaths}};
 			PhotonNetwork.player.SetCustomProperties(props);
 			print("ahhhh got destroyed, going to FindKiller");
 		}

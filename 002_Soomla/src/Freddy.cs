@@ -69,7 +69,7 @@ public class Freddy : Photon.MonoBehaviour
             slider = GameObject.Find("Slider").GetComponent<Slider>();
             healthBar = FindObjectOfType<barScript>().gameObject;
             pauseGO.SendMessage("TurnOff");
-            bar = FindObjectOfType<barScript>().GetComponent<barScript>();
+            bar = FindObjectOfType<barScript>();
             // Pushes the inspector values of maxVal and currentVal into the bar before the bar
             // object is hidden.
             Initialize();
@@ -87,7 +87,7 @@ public class Freddy : Photon.MonoBehaviour
         myCam = gameObject.transform.FindChild("fredxCamera");
         canvas = GameObject.Find("Canvas");
         fScript = GetComponent<PlayerController>();
-        shootPos = gameObject.transform.FindChild("ShootPos").transform;
+        shootPos = gameObject.transform.FindChild("ShootPos");
         redScreen = GameObject.Find("RedScreen").GetComponent<ImageFade>();
         standbyCam = GameObject.Find("StandbyCam");
         myRigidbody = GetComponent<Rigidbody>();
@@ -125,8 +125,6 @@ public class Freddy : Photon.MonoBehaviour
         // limits reach.
         Vector3 dir = gameObject.transform.TransformDirection(new Vector3(0, 0, 2));
         RaycastHit hit;
-
-        Vector3 p = transform.position;
 
         
 

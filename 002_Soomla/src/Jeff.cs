@@ -55,7 +55,7 @@ public class Jeff : Photon.MonoBehaviour
             slider = GameObject.Find("Slider").GetComponent<Slider>();
             healthBar = FindObjectOfType<barScript>().gameObject;
             pauseGO.SendMessage("TurnOff");
-            bar = FindObjectOfType<barScript>().GetComponent<barScript>();
+            bar = FindObjectOfType<barScript>();
             Initialize();
             healthBar.SetActive(false);
         }
@@ -72,7 +72,7 @@ public class Jeff : Photon.MonoBehaviour
         pScript = GetComponent<PlayerController>();
         redScreen = GameObject.Find("RedScreen").GetComponent<ImageFade>();
         standbyCam = GameObject.Find("StandbyCam");
-        shootP = gameObject.transform.FindChild("ShootPos").transform;
+        shootP = gameObject.transform.FindChild("ShootPos");
         healthBarTxt = GameObject.Find("HealthTxt").GetComponent<Text>();
         myCam.GetComponent<Camera>().enabled = true;
         myCam.GetComponent<AudioListener>().enabled = true;
@@ -97,8 +97,6 @@ public class Jeff : Photon.MonoBehaviour
     {
         Vector3 dir = gameObject.transform.TransformDirection(new Vector3(0, 0, 2));
         RaycastHit hit;
-
-        Vector3 p = transform.position;
 
         photonView.RPC("Punch", PhotonTargets.All, punchHash);
         GetComponent<AudioSource>().PlayOneShot(swing);

@@ -43,7 +43,7 @@ public class PH : Photon.MonoBehaviour
 			healthBar = FindObjectOfType<barScript> ().gameObject;
 			pauseGO.SendMessage("TurnOff");
 
-			this.bar = FindObjectOfType<barScript> ().GetComponent<barScript> ();
+			this.bar = FindObjectOfType<barScript> ();
 			Initialize ();
 			healthBar.SetActive (false);
 		} else {
@@ -61,7 +61,7 @@ public class PH : Photon.MonoBehaviour
 		redScreen = GameObject.Find ("RedScreen").GetComponent<ImageFade> ();
 		standbyCam = GameObject.Find ("StandbyCam");
 		healthBarTxt = GameObject.Find ("HealthTxt").GetComponent<Text> ();
-		shootp = gameObject.transform.FindChild ("ShootPos").transform;
+		shootp = gameObject.transform.FindChild ("ShootPos");
 		myCam.GetComponent<Camera> ().enabled = true;
 		myCam.GetComponent<AudioListener> ().enabled = true;
 		myCam.GetComponent<GUILayer> ().enabled = true;
@@ -86,7 +86,6 @@ public class PH : Photon.MonoBehaviour
 
 		Vector3 fwd = gameObject.transform.TransformDirection (new Vector3 (0, 0, 2));
 		RaycastHit hit;
-		Vector3 pos = transform.position;
 
 		photonView.RPC ("Punch", PhotonTargets.All, punchHash);
 		GetComponent<AudioSource> ().PlayOneShot (swing);
@@ -94,27 +93,27 @@ public class PH : Photon.MonoBehaviour
 		if (Physics.Raycast(shootp.position, fwd, out hit, 3)){
 			if(hit.transform.tag == "Sonic"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "Slenderman"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "Freddy"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
 			}
 			if(hit.transform.tag == "Jeff"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);				
 			}
 			if(hit.transform.tag == "Vincent"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 			if(hit.transform.tag == "PH"){
 				PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-				target.photonView.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
+				target.RPC("RecieveDamage",PhotonTargets.All, damage, ID);
 			}
 		}
 	}

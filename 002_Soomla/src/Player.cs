@@ -76,7 +76,7 @@ public class Player : Photon.MonoBehaviour
 			pauseGO.SendMessage("TurnOn");
 			slider = ui.slider;
 			healthBar = FindObjectOfType<barScript> ().gameObject;
-			this.bar = FindObjectOfType<barScript> ().GetComponent<barScript> ();
+			this.bar = FindObjectOfType<barScript> ();
 	
 			Initialize ();
 		}
@@ -94,7 +94,7 @@ public class Player : Photon.MonoBehaviour
 	void Start ()
 	{
 		anim = GetComponent<Animator> ();
-		spwn = FindObjectOfType<Spawn> ().GetComponent<Spawn> ();
+		spwn = FindObjectOfType<Spawn> ();
 		myCam = gameObject.transform.FindChild ("Camera");
 		canvas = GameObject.Find ("Canvas");
 		script = GetComponent<PlayerController> ();
@@ -108,9 +108,9 @@ public class Player : Photon.MonoBehaviour
 		camAnim = transform.FindChild ("Camera").GetComponent<Animator> ();
 
 		if (gameObject.tag == "Sonic") {
-			shootPos = gameObject.transform.FindChild ("Camera").transform.FindChild ("ShootPos").transform;
+			shootPos = gameObject.transform.FindChild ("Camera").FindChild ("ShootPos");
 		} else {
-			shootPos = gameObject.transform.FindChild ("ShootPos").transform;
+			shootPos = gameObject.transform.FindChild ("ShootPos");
 		}
 
 		myCam.GetComponent<Camera> ().enabled = true;
@@ -121,13 +121,13 @@ public class Player : Photon.MonoBehaviour
 		UpgradeSetup ();
 
 		slider.onValueChanged.AddListener(OnSliderChange);
-		print ("Map 1? : " + PhotonNetwork.room.customProperties.ContainsKey ("map1"));
-		print ("Map 2? : " + PhotonNetwork.room.customProperties.ContainsKey ("map2"));
-		print ("Map 3? : " + PhotonNetwork.room.customProperties.ContainsKey ("map3"));
+		print ("Map 1? : " + PhotonNetwork.room.customProperties.ContainsKey (MULTIPLAYERSERVER.Map1Key));
+		print ("Map 2? : " + PhotonNetwork.room.customProperties.ContainsKey (MULTIPLAYERSERVER.Map2Key));
+		print ("Map 3? : " + PhotonNetwork.room.customProperties.ContainsKey (MULTIPLAYERSERVER.Map3Key));
 	}
 
 	void UpgradeSetup(){
-		if (PhotonNetwork.player.customProperties.ContainsKey("H")) {
+		if (PhotonNetwork.player.customProperties.ContainsKey(ADManager.HealthKey)) {
 			healthUpgrade = true;
 			health = 150f;
 			UISetup (1);
@@ -135,7 +135,7 @@ public class Player : Photon.MonoBehaviour
 			health = 100f;
 		}
 
-		if (PhotonNetwork.player.customProperties.ContainsKey ("DA")) {
+		if (PhotonNetwork.player.customProperties.ContainsKey (ADManager.DamageKey)) {
 			dmgUpgrade = true;
 			damage = 35f;
 			UISetup (2);
@@ -143,7 +143,7 @@ public class Player : Photon.MonoBehaviour
 			damage = 20f;
 		}
 
-		if (PhotonNetwork.player.customProperties.ContainsKey ("DE")) {
+		if (PhotonNetwork.player.customProperties.ContainsKey (ADManager.DefenseKey)) {
 			defUpgrade = true;
 			blockDamage = 2.5f;
 			UISetup (3);
@@ -170,7 +170,6 @@ public class Player : Photon.MonoBehaviour
 		
 		Vector3 fwd = gameObject.transform.TransformDirection(new Vector3(0, 0, 2));
 		RaycastHit hit;
-		Vector3 pos = transform.position;
 
 		photonView.RPC ("Punch", PhotonTargets.All, punchHash);
 		GetComponent<AudioSource> ().PlayOneShot (swing);
@@ -351,10 +350,10 @@ public class Player : Photon.MonoBehaviour
 			}
 
 			if (paused) {
-				pauseGO.gameObject.SetActive (true);
+				pauseGO.SetActive (true);
 				ui.regScreen.SetActive (false);
 			} else {
-				pauseGO.gameObject.SetActive (false);
+				pauseGO.SetActive (false);
 				ui.regScreen.SetActive (true);
 			}
 

@@ -32,7 +32,7 @@ public class PowerUps : Photon.MonoBehaviour
     public void HealthIncrease()
     {
 
-        data.Add("H", 1);
+        data.Add(HealthKey, 1);
         PhotonNetwork.player.SetCustomProperties(data, null, false);
 
     }

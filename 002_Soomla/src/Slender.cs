@@ -41,7 +41,7 @@ public class Slender : Photon.MonoBehaviour
             healthBar = FindObjectOfType<barScript>().gameObject;
          
             pauseGO.SendMessage("TurnOff");
-            this.bar = FindObjectOfType<barScript>().GetComponent<barScript>();
+            this.bar = FindObjectOfType<barScript>();
             Initialize();
             healthBar.SetActive(false);
         }
@@ -84,7 +84,6 @@ public class Slender : Photon.MonoBehaviour
 
         Vector3 fwd = gameObject.transform.TransformDirection(new Vector3(0, 0, 2));
         RaycastHit hitInfo;
-        Vector3 self = transform.position;
         photonView.RPC("Punch", PhotonTargets.All, punchHash);
         GetComponent<AudioSource>().PlayOneShot(swing);
         if (Physics.Raycast(transform.position, fwd, out hitInfo, 3))
@@ -93,32 +92,32 @@ public class Slender : Photon.MonoBehaviour
             if (hitInfo.transform.tag == "Sonic")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
             if (hitInfo.transform.tag == "Slenderman")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
             if (hitInfo.transform.tag == "Freddy")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
             if (hitInfo.transform.tag == "PH")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
             if (hitInfo.transform.tag == "Jeff")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
             if (hitInfo.transform.tag == "Vincent")
             {
                 PhotonView hitPhotonView = hitInfo.collider.gameObject.GetComponent<PhotonView>();
-                hitPhotonView.photonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
+                hitPhotonView.RPC("RecieveDamage", PhotonTargets.OthersBuffered, damage, ID);
             }
         }
     }

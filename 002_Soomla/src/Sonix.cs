@@ -61,7 +61,7 @@ public class Sonix : Photon.MonoBehaviour
             healthBar = FindObjectOfType<barScript>().gameObject;
             pauseGO.SendMessage("TurnOff");
 
-            bar = FindObjectOfType<barScript>().GetComponent<barScript>();
+            bar = FindObjectOfType<barScript>();
             Initialize();
             healthBar.SetActive(false);
         }
@@ -120,32 +120,32 @@ public class Sonix : Photon.MonoBehaviour
             if (hit.transform.tag == "Sonic")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Slenderman")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Freddy")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "PH")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Jeff")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Vincent")
             {
                 PhotonView thePV = hit.collider.gameObject.GetComponent<PhotonView>();
-                thePV.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                thePV.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
 
         }

@@ -46,7 +46,7 @@ public class Vincent : Photon.MonoBehaviour
             slider = GameObject.Find("Slider").GetComponent<Slider>();
             healthBar = FindObjectOfType<barScript>().gameObject;
             pauseGO.SendMessage("TurnOff");
-            bar = FindObjectOfType<barScript>().GetComponent<barScript>();
+            bar = FindObjectOfType<barScript>();
             Initialize();
             healthBar.SetActive(false);
         }
@@ -67,7 +67,7 @@ public class Vincent : Photon.MonoBehaviour
         vScript = GetComponent<PlayerController>();
         redScreen = GameObject.Find("RedScreen").GetComponent<ImageFade>();
         standbyCam = GameObject.Find("StandbyCam");
-        shootPos = gameObject.transform.FindChild("ShootPos").transform;
+        shootPos = gameObject.transform.FindChild("ShootPos");
         healthBarTxt = GameObject.Find("HealthTxt").GetComponent<Text>();
 
         myCam.GetComponent<Camera>().enabled = true;
@@ -95,7 +95,6 @@ public class Vincent : Photon.MonoBehaviour
     {
         var fwd = gameObject.transform.TransformDirection(new Vector3(0, 0, 2f));
         RaycastHit hit;
-        var manPosition = transform.position;
         photonView.RPC("Punch", PhotonTargets.All,punchHash);
         GetComponent<AudioSource>().PlayOneShot(swing);
 
@@ -106,32 +105,32 @@ public class Vincent : Photon.MonoBehaviour
             if (hit.transform.tag == "Sonic")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Slenderman")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Freddy")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "PH")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Jeff")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
             if (hit.transform.tag == "Vincent")
             {
                 PhotonView target = hit.collider.gameObject.GetComponent<PhotonView>();
-                target.photonView.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
+                target.RPC("RecieveDamage", PhotonTargets.AllBuffered, damage, ID);
             }
         }
     }
