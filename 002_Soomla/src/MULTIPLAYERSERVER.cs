@@ -124,8 +124,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			PhotonNetwork.playerName = "PLAYER"+ Random.Range(1,9999);
 		}
 		if(!string.IsNullOrEmpty(PlayerPrefs.GetString("Name"))) {
-			string Name = PlayerPrefs.GetString("Name");
-			PhotonNetwork.player.name = Name;
+			PhotonNetwork.player.name = PlayerPrefs.GetString("Name");
 		}
 		
 		spirits = StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SPIRITS.ItemId);
@@ -172,8 +171,6 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 	public void PizzaFindRooms() {
 		// Each call adds new buttons without clearing old ones, so DestroyButtons should run first
 		// or entries repeat.
-		RoomInfo[] roomslist = PhotonNetwork.GetRoomList();
-		
 		foreach (RoomInfo info in PhotonNetwork.GetRoomList()) {
 			
 			// Rooms without the map1 key still get a button, shown with the map2 sprite.
@@ -188,7 +185,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 				joinButton.GetComponent<Image>().sprite = map2;
 			}
 			Transform imgo = joinButton.transform.FindChild ("Image");
-			Transform txt = imgo.transform.FindChild("Text");
+			Transform txt = imgo.FindChild("Text");
 			txt.GetComponent<Text>().text = info.name;
 			// The lambda captures the loop variable; each button joins its own room only under
 			// compilers that give foreach a fresh variable per iteration.
@@ -212,7 +209,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 			}
 			
 			Transform imgo = joinButton.transform.FindChild ("Image");
-			Transform txt = imgo.transform.FindChild("Text");
+			Transform txt = imgo.FindChild("Text");
 			txt.GetComponent<Text>().text = info.name;
 			joinButton.GetComponent<Button>().onClick.AddListener( () => { JoinRoom (info.name);        
 				});
@@ -285,8 +282,8 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 	}
 
 	
-	public void JoinRoom(string nayme) {
-		PhotonNetwork.JoinRoom(nayme);
+	public void JoinRoom(string roomName) {
+		PhotonNetwork.JoinRoom(roomName);
 	}
 	
 	public void NameUpdate() {
@@ -353,7 +350,7 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 
 	public void OnEdit(string msg)
 	{
-		PhotonNetwork.player.name = msg.ToString();
+		PhotonNetwork.player.name = msg;
 		PlayerPrefs.SetString("Name", msg);
 	}
 	
@@ -411,9 +408,9 @@ public class MULTIPLAYERSERVER : Photon.MonoBehaviour {
 		}
 
 
-		foreach(Text ttt in this.spiritsTxts) {
-			if(ttt.gameObject.activeInHierarchy) {
-				ttt.text = StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SPIRITS.ItemId).ToString();
+		foreach(Text txt in this.spiritsTxts) {
+			if(txt.gameObject.activeInHierarchy) {
+				txt.text = StoreInventory.GetItemBalance(Soomla.ClashIStoreAssets.SPIRITS.ItemId).ToString();
 			}
 		}
 		

@@ -125,7 +125,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		SpawnSpot spot = spawnSpots [Random.Range (0, spawnSpots.Length)];
 		GameObject slenderMane = PhotonNetwork.Instantiate ("Slenderman", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 2);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 2);
 		canvas.SendMessage ("TurnOn");
 		slenderMane.SendMessage ("TurnOn");
 		standbyCam.SendMessage ("TurnOff");
@@ -151,7 +151,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		SpawnSpot spot = spawnSpots [Random.Range (0, spawnSpots.Length)];
 		GameObject sonicMane = PhotonNetwork.Instantiate ("SONIX", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 5);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 5);
 		canvas.SendMessage ("TurnOn");
 		sonicMane.SendMessage ("TurnOn");
 		standbyCam.SendMessage ("TurnOff");
@@ -176,7 +176,7 @@ public class Spawn : Photon.MonoBehaviour {
 	{
 		SpawnSpot spot = spawnSpots[Random.Range (0, spawnSpots.Length)];
 		GameObject freddyMane = PhotonNetwork.Instantiate ("F.R.E.D. X", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 1);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 1);
 		standbyCam.SendMessage ("TurnOff");
 		canvas.SendMessage ("TurnOn");
 		freddyMane.SendMessage ("TurnOn");
@@ -201,7 +201,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		SpawnSpot spot = spawnSpots [Random.Range (0, spawnSpots.Length)];
 		GameObject phMane = PhotonNetwork.Instantiate ("PH", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 4);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 4);
 		canvas.SendMessage ("TurnOn");
 		phMane.SendMessage ("TurnOn");
 		standbyCam.SendMessage ("TurnOff");
@@ -226,7 +226,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		SpawnSpot spot = spawnSpots [Random.Range (0, spawnSpots.Length)];
 		GameObject jeffMane = PhotonNetwork.Instantiate ("JEFF", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 3);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 3);
 		canvas.SendMessage ("TurnOn");
 		jeffMane.SendMessage ("TurnOn");
 		standbyCam.SendMessage ("TurnOff");
@@ -250,7 +250,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		SpawnSpot spot = spawnSpots [Random.Range (0, spawnSpots.Length)];
 		GameObject vincentMane = PhotonNetwork.Instantiate ("VINCENT", spot.transform.position, spot.transform.rotation, 0);
-		base.photonView.RPC ("PlaySound", PhotonTargets.All, 6);
+		photonView.RPC ("PlaySound", PhotonTargets.All, 6);
 		canvas.SendMessage ("TurnOn");
 		vincentMane.SendMessage ("TurnOn");
 		standbyCam.SendMessage ("TurnOff");
@@ -275,12 +275,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		if(map1){
 
-			ExitGames.Client.Photon.Hashtable map11 = new ExitGames.Client.Photon.Hashtable () { {"map1", 1} };
-
-			ExitGames.Client.Photon.Hashtable setMap1 = map11;
-			string[] expectedMap1 = new string[]{"map1","ai"};
-
-			RoomOptions options1 = new RoomOptions (){ customRoomProperties = setMap1, customRoomPropertiesForLobby = expectedMap1};
+			ExitGames.Client.Photon.Hashtable setMap1 = new ExitGames.Client.Photon.Hashtable () { {MULTIPLAYERSERVER.Map1Key, 1} };
 
 
 			PhotonNetwork.room.SetCustomProperties(setMap1);
@@ -288,12 +283,7 @@ public class Spawn : Photon.MonoBehaviour {
 
 		if(map2){
 
-			ExitGames.Client.Photon.Hashtable map12 = new ExitGames.Client.Photon.Hashtable () { {"map2", 1} };
-
-			ExitGames.Client.Photon.Hashtable setMap2 = map12;
-			string[] expectedMap2 = new string[]{"map2","ai"};
-
-			RoomOptions options2 = new RoomOptions (){ customRoomProperties = setMap2, customRoomPropertiesForLobby = expectedMap2};
+			ExitGames.Client.Photon.Hashtable setMap2 = new ExitGames.Client.Photon.Hashtable () { {MULTIPLAYERSERVER.Map2Key, 1} };
 
 
 			PhotonNetwork.room.SetCustomProperties(setMap2);
@@ -303,7 +293,7 @@ public class Spawn : Photon.MonoBehaviour {
 	void CheckTime()
 
 	{
-		base.SendMessageUpwards ("OnSetup");
+		SendMessageUpwards ("OnSetup");
 	
 	}
 
@@ -314,7 +304,7 @@ public class Spawn : Photon.MonoBehaviour {
 			Destroy (pauseGO);
 			Destroy (healthbar);
 			Destroy (regScreen);
-			scoreItems.gameObject.SetActive (true);
+			scoreItems.SetActive (true);
 
 			foreach (PhotonPlayer player in PhotonNetwork.playerList) {
 

@@ -38,7 +38,7 @@ const string StartTimeKey = "st";
 
     void CacheComponents()
     {
-        spwn = FindObjectOfType<Spawn> ().GetComponent<Spawn> ();
+        spwn = FindObjectOfType<Spawn> ();
         playrC = GetComponent<PlayerController> ();
         a = GetComponent<AudioSource>();
         RoundTimer = spwn.RoundTimer;
@@ -50,7 +50,7 @@ const string StartTimeKey = "st";
         killsArea = spwn.playerKillsArea;
         deathsArea = spwn.playerDeathsArea;
         awardsScreen = spwn.awardsScreen;
-        x = false;
+        finished = false;
     }
 
     /// <summary>Stores the round's start time in the room properties, as soon as the network time is synced.</summary>
@@ -98,7 +98,7 @@ const string StartTimeKey = "st";
             if (countDown <= 0)
             {
                 print("Finished");
-                if (x ==false)
+                if (finished ==false)
                 {
                     Finished();
                 }
@@ -106,41 +106,41 @@ const string StartTimeKey = "st";
             }
          }
 	}
-    bool x = false;
+    bool finished = false;
     public void Finished()
     {
-       scoreI.gameObject.SetActive(true);
+       scoreI.SetActive(true);
 
         if (RoundTimer.gameObject.activeInHierarchy)
         {
             RoundTimer.gameObject.SetActive(false);
         }
-        foreach (PhotonPlayer i in PhotonNetwork.playerList)
+        foreach (PhotonPlayer player in PhotonNetwork.playerList)
         {
             GameObject playerData = Instantiate(statName) as GameObject;
             playerData.transform.SetParent(nameArea);
             playerData.GetComponent<Image>().CrossFadeAlpha(1, 1.5f, false);
             playerData.transform.FindChild("Text").GetComponent<Text>().CrossFadeAlpha(1, 1.5f, false);
             Text nameTxt = playerData.transform.FindChild("Text").GetComponent<Text>();
-            nameTxt.text= i.name;
+            nameTxt.text= player.name;
             GameObject playerDataK = Instantiate(statKills) as GameObject;
             playerDataK.transform.SetParent(killsArea);
             playerDataK.GetComponent<Image>().CrossFadeAlpha(1, 1.5f, false);
             playerDataK.transform.FindChild("Text").GetComponent<Text>().CrossFadeAlpha(1, 1.5f, false);
             Text killsTxt = playerDataK.transform.FindChild("Text").GetComponent<Text>();
-            killsTxt.text = i.customProperties["Kills"].ToString();
+            killsTxt.text = player.customProperties[Spawn.KillKey].ToString();
             GameObject playerDataD = Instantiate(statDeaths) as GameObject;
             playerDataD.transform.SetParent(deathsArea);
             playerDataD.GetComponent<Image>().CrossFadeAlpha(1, 1.5f, false);
             playerDataD.transform.FindChild("Text").GetComponent<Text>().CrossFadeAlpha(1, 1.5f, false);
             Text deathsTxt = playerDataD.transform.FindChild("Text").GetComponent<Text>();
-            deathsTxt.text = i.customProperties["Deaths"].ToString();
+            deathsTxt.text = player.customProperties[Spawn.DeathKey].ToString();
 
         }
         spwn.EndGame();
         gameObject.transform.FindChild("Camera").GetComponent<DepthOfFieldDeprecated>().enabled = true;
         StartCoroutine(ShowAwards());
-        x = true;
+        finished = true;
     }
 
     IEnumerator ShowAwards()

@@ -15,7 +15,7 @@ public class UIDeathMatch : UIBase
             timer = PhotonNetwork.time - (double)PhotonNetwork.room.customProperties[RoomProperties.StartTime];
         }
 
-        this.RoundTimer.text = this.GetTimeLeftString(timer).ToString();
+        this.RoundTimer.text = this.GetTimeLeftString(timer);
 
     }
 
